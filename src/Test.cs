@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// This behaviour does nothing when attached.
+/// </summary>
+public class Test : MonoBehaviour
+{
+	void Start()
+	{
+	}
+}
