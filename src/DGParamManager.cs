@@ -27,6 +27,7 @@ public class DGParamManager : Singleton<DGParamManager>
 				this.parameters[pair[0].Trim()] = value;
 			}
 		}
+		SDKController.SDKLog("parameters read: " + this.parameters.Count + " at " + Time.realtimeSinceStartup.ToString("0.0") + " s", "DGParam");
 	}
 
 	/// <summary>

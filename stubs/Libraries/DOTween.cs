@@ -20,13 +20,15 @@ namespace DG.Tweening
 		internal bool independent, forward = true;
 		internal TweenCallback onComplete;
 		internal Action<float> apply;
+		internal int startFrame = Time.frameCount;
 
 		internal bool Update(float dt, float unscaled)
 		{
+			if (Time.frameCount == startFrame) return true;
 			elapsed += independent ? unscaled : dt;
-			while (elapsed >= duration)
+			while (elapsed >= duration - 1e-4f)
 			{
-				elapsed -= duration;
+				elapsed = Math.Max(0, elapsed - duration);
 				apply(forward ? 1f : 0f);
 				loopsDone++;
 				if (loops >= 0 && loopsDone >= loops)

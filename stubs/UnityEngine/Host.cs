@@ -50,6 +50,9 @@ namespace UnityEngine
 			SynchronizationContext.SetSynchronizationContext(new MainThreadContext());
 		}
 
+		/// <summary>The live objects of the scene, in creation order.</summary>
+		public static List<GameObject> Objects { get { return objects.ToList(); } }
+
 		public static void SetScreen(int width, int height) { Screen.width = width; Screen.height = height; }
 		public static void SetLanguage(SystemLanguage language) { Application.systemLanguage = language; }
 		public static void AddScene(string name, Action build) { scenes.Add(new KeyValuePair<string, Action>(name, build)); }
@@ -87,18 +90,19 @@ namespace UnityEngine
 		/// <summary>Steps the given game time in frames of dt seconds.</summary>
 		public static void Run(float seconds, float dt = 1f / 30f)
 		{
-			for (float t = 0; t < seconds - 1e-4f; t += dt) Step(dt);
+			for (int i = (int)Math.Round(seconds / dt); i > 0; i--) Step(dt);
 		}
 
 		public static void Step(float dt = 1f / 30f)
 		{
 			SynchronizationContext.SetSynchronizationContext(SynchronizationContext.Current as MainThreadContext ?? new MainThreadContext());
 			inFrame = true;
-			Time.Advance(dt);
 			List<MonoBehaviour> live = objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).OfType<MonoBehaviour>()
 				.Where(m => m.enabled && m.awoken).ToList();
+			// Start runs before the frame's time step, at the time the object came in.
 			foreach (MonoBehaviour m in live)
 				if (!m.started && !m.destroyed && m.isActiveAndEnabled) { m.started = true; Call(m, "Start", null); }
+			Time.Advance(dt);
 			foreach (MonoBehaviour m in live)
 				if (m.started && !m.destroyed && m.isActiveAndEnabled) Call(m, "Update", null);
 			foreach (Invocation i in invokes.Where(i => i.due <= Time.time + 1e-5f).OrderBy(i => i.due).ToList())
@@ -318,7 +322,7 @@ namespace UnityEngine
 
 		static bool Serialized(FieldInfo f)
 		{
-			if (f.IsNotSerialized || f.IsInitOnly) return false;
+			if ((f.Attributes & FieldAttributes.NotSerialized) != 0 || f.IsInitOnly) return false;
 			if (f.DeclaringType.Assembly == typeof(Host).Assembly) return true;
 			return f.IsPublic || f.IsDefined(typeof(SerializeField), false);
 		}
@@ -362,20 +366,20 @@ namespace UnityEngine
 
 	public class Time
 	{
-		public static float time { get; private set; }
+		static double now, real;
+		public static float time { get { return (float)now; } }
 		public static float deltaTime { get; private set; }
 		public static float unscaledDeltaTime { get; private set; }
-		public static float realtimeSinceStartup { get; private set; }
-		public static float unscaledTime { get { return realtimeSinceStartup; } }
+		public static float realtimeSinceStartup { get { return (float)real; } }
 		public static int frameCount { get; private set; }
 		public static float timeScale { get; set; } = 1f;
-		internal static void Reset() { time = deltaTime = unscaledDeltaTime = realtimeSinceStartup = 0; frameCount = 0; timeScale = 1f; }
+		internal static void Reset() { now = real = 0; deltaTime = unscaledDeltaTime = 0; frameCount = 0; timeScale = 1f; }
 		internal static void Advance(float dt)
 		{
 			unscaledDeltaTime = dt;
 			deltaTime = dt * timeScale;
-			time += deltaTime;
-			realtimeSinceStartup += dt;
+			now += deltaTime;
+			real += dt;
 			frameCount++;
 		}
 	}
