@@ -37,5 +37,44 @@ public static class World
 		return go.AddComponent<T>();
 	}
 
+	/// <summary>Steps frames until the condition holds (network answers arrive between frames).</summary>
+	public static void StepUntil(Func<bool> done, float maxSeconds = 30f)
+	{
+		for (int i = 0; i < maxSeconds * 30 && !done(); i++)
+		{
+			Host.Step();
+			System.Threading.Thread.Sleep(1);
+		}
+		Assert.True(done());
+	}
+
+	/// <summary>The example's Home scene, loaded directly.</summary>
+	public static void Home()
+	{
+		Scenes.Register();
+		Host.LoadScene(1);
+		Host.Step();
+	}
+
+	public static Transform Find(string path) { return GameObject.Find(path.Split('/')[0]).transform.Find(path.Substring(path.IndexOf('/') + 1)); }
+
 	public static Text Text(string name, Transform parent = null) { return Add<Text>(name, parent); }
+}
+
+/// <summary>The payment server stand-in on a free local port; the game's HTTP goes through it as a proxy.</summary>
+public static class PayServer
+{
+	public static readonly int Port = FreePort();
+
+	static int FreePort()
+	{
+		var l = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+		l.Start();
+		int port = ((System.Net.IPEndPoint)l.LocalEndpoint).Port;
+		l.Stop();
+		System.Net.Http.HttpClient.DefaultProxy = new System.Net.WebProxy("http://127.0.0.1:" + port);
+		return port;
+	}
+
+	public static PaymentServer Start() { return PaymentServer.Start(Port); }
 }

@@ -1,0 +1,110 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class PaymentTests
+{
+
+	[Fact]
+	public void J7_WebPaymentThroughThePanel_PostsTheOrder_OpensItsPage_SavesIt_AndPollsItsStatus()
+	{
+		World.New();
+		PaymentServer server = PayServer.Start();
+		try
+		{
+			World.Home();
+			GameObject.Find("Canvas/ShopForm/Pack2").GetComponent<Button>().onClick.Invoke();
+			Assert.True(World.Find("HuaBu/hei").gameObject.activeSelf);
+			SDKController.Instance.dianJi(0);
+			Assert.True(World.Find("HuaBu/hei/GameObject/youxiang").gameObject.activeSelf);
+			World.Find("HuaBu/hei/GameObject/youxiang/InputField").GetComponent<InputField>().text = "player@mail.com";
+			SDKController.Instance.shiJian();
+			Assert.True(World.Find("HuaBu/hei/GameObject/zhifu").GetComponent<Button>().interactable);
+			SDKController.Instance.zhiFu();
+			Assert.True(World.Find("HuaBu/load").gameObject.activeSelf);
+
+			World.StepUntil(() => Application.OpenedURLs.Count > 0);
+			PaymentServer.Order order = server.Orders.Values.Single();
+			Assert.Equal("5000 Coins", order.Fields["product_name"]);
+			Assert.Equal("USD", order.Fields["currency_code"]);
+			Assert.Equal("1.99", order.Fields["settle_amount"]);
+			Assert.Equal("player@mail.com", order.Fields["user_email"]);
+			Assert.EndsWith("/app/v1/pay/checkout/" + order.TransactionId + "?currencyCode=USD&paymentModeCode=PAYPAL", Application.OpenedURLs[0]);
+			Assert.Contains(order.TransactionId, PlayerPrefs.GetString("GooglePay_OrderData", ""));
+
+			World.StepUntil(() => Host.Log.Count(m => m.Contains(order.TransactionId + "  waitpay")) == 3);
+			Host.Run(10f);
+			Assert.Equal(3, Host.Log.Count(m => m.Contains(order.TransactionId + "  waitpay")));
+			Assert.Equal(100, CoinManager.coin);
+			Assert.True(World.Find("HuaBu/load").gameObject.activeSelf);
+		}
+		finally { server.Stop(); }
+	}
+
+	static void Pay(string email)
+	{
+		GameObject.Find("Canvas/ShopForm/Pack2").GetComponent<Button>().onClick.Invoke();
+		SDKController.Instance.dianJi(0);
+		World.Find("HuaBu/hei/GameObject/youxiang/InputField").GetComponent<InputField>().text = email;
+		SDKController.Instance.zhiFu();
+	}
+
+	[Fact]
+	public void SameProductWithinAMinuteReopensItsPage_OrdersSurviveARestart_AndAPaidOrderAddsTheItemsCoins()
+	{
+		World.New();
+		PaymentServer server = PayServer.Start();
+		try
+		{
+			World.Home();
+			Pay("player@mail.com");
+			World.StepUntil(() => Application.OpenedURLs.Count == 1);
+			Pay("player@mail.com");
+			Assert.Equal(2, Application.OpenedURLs.Count);
+			Assert.Equal(Application.OpenedURLs[0], Application.OpenedURLs[1]);
+			PaymentServer.Order order = server.Orders.Values.Single();
+
+			PaymentDatabase.Initial();
+			Assert.Equal(new[] { order.TransactionId }, PaymentDatabase.GetUnfinishPayment());
+
+			order.Status = "success";
+			World.StepUntil(() => CoinManager.coin == 5100);
+			Assert.False(World.Find("HuaBu/load").gameObject.activeSelf);
+			Assert.Empty(PaymentDatabase.GetUnfinishPayment());
+		}
+		finally { server.Stop(); }
+	}
+
+	[Fact]
+	public void NoServerShowsShiBai_ARefusedOrderShowsFail_AndABadEmailDisablesPay()
+	{
+		World.New();
+		World.Home();
+		Pay("player@mail.com");
+		World.StepUntil(() => World.Find("HuaBu/shiBai").gameObject.activeSelf);
+		Assert.False(World.Find("HuaBu/load").gameObject.activeSelf);
+		SDKController.Instance.shiBai();
+		Assert.False(World.Find("HuaBu/shiBai").gameObject.activeSelf);
+
+		PaymentServer server = PayServer.Start();
+		try
+		{
+			Pay("");
+			World.StepUntil(() => World.Find("HuaBu/fail").gameObject.activeSelf);
+			Assert.Empty(server.Orders);
+		}
+		finally { server.Stop(); }
+
+		World.Find("HuaBu/hei/GameObject/youxiang/InputField").GetComponent<InputField>().text = "player@";
+		SDKController.Instance.shiJian();
+		Assert.False(World.Find("HuaBu/hei/GameObject/zhifu").GetComponent<Button>().interactable);
+		Assert.True(World.Find("HuaBu/hei/GameObject/youxiang/Image (1)").gameObject.activeSelf);
+		Assert.True(World.Find("HuaBu/hei/GameObject/youxiang/Text (1)").gameObject.activeSelf);
+		SDKController.Instance.dianJi(1);
+		Assert.True(World.Find("HuaBu/hei/GameObject/zhifu").GetComponent<Button>().interactable);
+		Assert.False(World.Find("HuaBu/hei/GameObject/youxiang").gameObject.activeSelf);
+		SDKController.Instance.guanBi();
+		Assert.False(World.Find("HuaBu/hei").gameObject.activeSelf);
+	}
+}
