@@ -38,7 +38,9 @@ public static class Scenes
 	public static void BuildHome()
 	{
 		// The SDK object first: ShopForm reads ItemsData in its Awake.
-		Add<SDKController>("SDKController").itemDataText = Resources.Load<TextAsset>("Configs/ItemsConfig");
+		SDKController sdk = Add<SDKController>("SDKController");
+		sdk.itemDataText = Resources.Load<TextAsset>("Configs/ItemsConfig");
+		sdk.gameObject.AddComponent<DontDestroyOnLoad>();
 
 		Add<UFLocalization>("UFLocalization").localization = Resources.Load<TextAsset>("Configs/LocalizationConfig");
 

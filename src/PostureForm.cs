@@ -22,6 +22,7 @@ public class PostureForm : MonoBehaviour
 		{
 			vehicleName = "None";
 		}
+		UFSingleton<SMBinding>.Instance.selectedVehicle = vehicleName;
 		// Old items are destroyed and the list is scrolled back to the top before the new set is
 		// built.
 		this.ClearPostures();

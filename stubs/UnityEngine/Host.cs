@@ -46,6 +46,7 @@ namespace UnityEngine
 			Application.systemLanguage = SystemLanguage.English;
 			Screen.width = 1920; Screen.height = 1080;
 			Resources.cache.Clear();
+			Social.Scores.Clear();
 			PlayerPrefs.Load();
 			SynchronizationContext.SetSynchronizationContext(new MainThreadContext());
 		}

@@ -22,10 +22,24 @@ public static class World
 		return dir;
 	}
 
-	public static void New()
+	/// <summary>A fresh world; dgParams, when given, replaces the online parameters file.</summary>
+	public static void New(string dgParams = null)
 	{
 		string persistent = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
-		Host.NewWorld(Path.Combine(Root, "Assets"), persistent);
+		string assets = Path.Combine(Root, "Assets");
+		if (dgParams != null)
+		{
+			string copy = Path.Combine(persistent, "Assets");
+			foreach (string f in Directory.GetFiles(assets, "*", SearchOption.AllDirectories))
+			{
+				string to = Path.Combine(copy, Path.GetRelativePath(assets, f));
+				Directory.CreateDirectory(Path.GetDirectoryName(to));
+				File.Copy(f, to);
+			}
+			File.WriteAllText(Path.Combine(copy, "Resources/Configs/DGParams.txt"), dgParams);
+			assets = copy;
+		}
+		Host.NewWorld(assets, persistent);
 		CoinManager.coin = GameData.ORIGION_COINS;
 		typeof(AdMobSDKManagerAndroid).GetField("alreadyInitial", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
 	}
