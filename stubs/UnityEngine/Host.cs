@@ -32,7 +32,12 @@ namespace UnityEngine
 		/// <summary>A fresh world: all objects destroyed, clock at zero, data read from dataPath.</summary>
 		public static void NewWorld(string dataPath, string persistentDataPath)
 		{
-			foreach (GameObject go in objects.Where(o => o.transform.parent == null).ToArray()) DestroyNow(go);
+			// The old world goes newest first, as its scripts expect the older objects to outlive them.
+			foreach (GameObject go in objects.Where(o => o.transform.parent == null).Reverse().ToArray())
+			{
+				try { DestroyNow(go); }
+				catch (Exception e) { Console.WriteLine("teardown: " + e.Message); }
+			}
 			objects.Clear(); destroyQueue.Clear(); pendingWake.Clear(); invokes.Clear(); coroutines.Clear(); keys.Clear(); scenes.Clear();
 			DG.Tweening.DOTween.Clear(); Log.Clear(); pendingScene = -1; building = inFrame = false;
 			lock (posted) posted.Clear();

@@ -51,13 +51,13 @@ public static class World
 		return go.AddComponent<T>();
 	}
 
-	/// <summary>Steps frames until the condition holds (network answers arrive between frames).</summary>
-	public static void StepUntil(Func<bool> done, float maxSeconds = 30f)
+	/// <summary>Steps frames until the condition holds; network answers arrive between frames, sleepMs apart.</summary>
+	public static void StepUntil(Func<bool> done, float maxSeconds = 30f, int sleepMs = 1)
 	{
 		for (int i = 0; i < maxSeconds * 30 && !done(); i++)
 		{
 			Host.Step();
-			System.Threading.Thread.Sleep(1);
+			System.Threading.Thread.Sleep(sleepMs);
 		}
 		Assert.True(done());
 	}
@@ -90,5 +90,12 @@ public static class PayServer
 		return port;
 	}
 
-	public static PaymentServer Start() { return PaymentServer.Start(Port); }
+	/// <summary>Starts the server and warms it up, so that its first answers come as fast as the later ones.</summary>
+	public static PaymentServer Start()
+	{
+		PaymentServer server = PaymentServer.Start(Port);
+		using (var client = new System.Net.Http.HttpClient())
+			client.GetAsync("http://www.payments.example:8080/app/v1/pay/search?transaction_id=warm-up").Wait();
+		return server;
+	}
 }
