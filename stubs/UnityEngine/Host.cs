@@ -59,6 +59,14 @@ namespace UnityEngine
 		/// <summary>The live objects of the scene, in creation order.</summary>
 		public static List<GameObject> Objects { get { return objects.ToList(); } }
 
+		/// <summary>Builds a prefab asset in code: no life cycle, not in the scene, Instantiate makes live copies.</summary>
+		public static GameObject Asset(Func<GameObject> build)
+		{
+			loadingAsset = true;
+			try { return build(); }
+			finally { loadingAsset = false; }
+		}
+
 		public static void SetScreen(int width, int height) { Screen.width = width; Screen.height = height; }
 		public static void SetLanguage(SystemLanguage language) { Application.systemLanguage = language; }
 		public static void AddScene(string name, Action build) { scenes.Add(new KeyValuePair<string, Action>(name, build)); }

@@ -60,7 +60,7 @@ public class PaymentTests
 			World.Home();
 			Pay("player@mail.com");
 			// Frames paced so that no status poll overlaps the one before (a paid order is credited per answer).
-			World.StepUntil(() => Application.OpenedURLs.Count == 1, 30f, 20);
+			World.StepUntil(() => Application.OpenedURLs.Count == 1, 20);
 			Pay("player@mail.com");
 			Assert.Equal(2, Application.OpenedURLs.Count);
 			Assert.Equal(Application.OpenedURLs[0], Application.OpenedURLs[1]);
@@ -70,7 +70,7 @@ public class PaymentTests
 			Assert.Equal(new[] { order.TransactionId }, PaymentDatabase.GetUnfinishPayment());
 
 			order.Status = "success";
-			World.StepUntil(() => CoinManager.coin == 5100, 30f, 20);
+			World.StepUntil(() => CoinManager.coin == 5100, 20);
 			Assert.False(World.Find("HuaBu/load").gameObject.activeSelf);
 			Assert.Empty(PaymentDatabase.GetUnfinishPayment());
 		}

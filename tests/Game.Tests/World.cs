@@ -22,25 +22,21 @@ public static class World
 		return dir;
 	}
 
-	/// <summary>A fresh world; dgParams, when given, replaces the online parameters file.</summary>
+	/// <summary>A fresh world on a copy of Assets; dgParams, when given, replaces the online parameters file.</summary>
 	public static void New(string dgParams = null)
 	{
 		string persistent = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
-		string assets = Path.Combine(Root, "Assets");
-		if (dgParams != null)
+		string source = Path.Combine(Root, "Assets"), assets = Path.Combine(persistent, "Assets");
+		foreach (string f in Directory.GetFiles(Path.Combine(source, "Resources"), "*", SearchOption.AllDirectories))
 		{
-			string copy = Path.Combine(persistent, "Assets");
-			foreach (string f in Directory.GetFiles(assets, "*", SearchOption.AllDirectories))
-			{
-				string to = Path.Combine(copy, Path.GetRelativePath(assets, f));
-				Directory.CreateDirectory(Path.GetDirectoryName(to));
-				File.Copy(f, to);
-			}
-			File.WriteAllText(Path.Combine(copy, "Resources/Configs/DGParams.txt"), dgParams);
-			assets = copy;
+			string to = Path.Combine(assets, Path.GetRelativePath(source, f));
+			Directory.CreateDirectory(Path.GetDirectoryName(to));
+			File.Copy(f, to);
 		}
+		if (dgParams != null) File.WriteAllText(Path.Combine(assets, "Resources/Configs/DGParams.txt"), dgParams);
 		Host.NewWorld(assets, persistent);
 		CoinManager.coin = GameData.ORIGION_COINS;
+		BadLogic.nameMap = 0;
 		typeof(AdMobSDKManagerAndroid).GetField("alreadyInitial", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
 	}
 
@@ -51,10 +47,10 @@ public static class World
 		return go.AddComponent<T>();
 	}
 
-	/// <summary>Steps frames until the condition holds; network answers arrive between frames, sleepMs apart.</summary>
-	public static void StepUntil(Func<bool> done, float maxSeconds = 30f, int sleepMs = 1)
+	/// <summary>Steps frames until the condition holds (for 20 s at most); network answers arrive between frames, sleepMs apart.</summary>
+	public static void StepUntil(Func<bool> done, int sleepMs = 1)
 	{
-		for (int i = 0; i < maxSeconds * 30 && !done(); i++)
+		for (var clock = System.Diagnostics.Stopwatch.StartNew(); !done() && clock.ElapsedMilliseconds < 20000;)
 		{
 			Host.Step();
 			System.Threading.Thread.Sleep(sleepMs);
