@@ -74,15 +74,14 @@ public class MathTools
 	/// <param name="upper">Upper.</param>
 	public static float ClampAngleBetweenTwo(float angle, float lower, float upper)
 	{
-		// Steps are 90 degrees, not 360. For example, -100 with range 0..90 becomes -10 and then
-		// 80.
+		// Steps are whole turns. For example, 270 with range -180..180 becomes -90.
 		while (angle < lower)
 		{
-			angle += 90f;
+			angle += 360f;
 		}
 		while (angle > upper)
 		{
-			angle -= 90f;
+			angle -= 360f;
 		}
 		return angle;
 	}
@@ -167,6 +166,8 @@ public class MathTools
 	/// </summary>
 	public static void QuickSortNoRev(int[] numArray)
 	{
+		if (numArray.Length == 0)
+			return;
 		// Ranges are pushed as left then right, so each pop yields right first.
 		Stack<int> stack = new Stack<int>();
 		stack.Push(0);//push first index

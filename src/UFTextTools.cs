@@ -19,19 +19,18 @@ public class UFTextTools
 	public static string GetTimeFormat(float seconds)
 	{
 		TimeSpan t = TimeSpan.FromSeconds(seconds);
-		// Only the hours component is kept and whole days are dropped: 90061 seconds gives
-		// "01:01:01".
-		string result = t.Hours.ToString("D2") + ":" + t.Minutes.ToString("D2") + ":" + t.Seconds.ToString("D2");
+		// Whole days count as hours: 90061 seconds gives "25:01:01".
+		string result = ((int)t.TotalHours).ToString("D2") + ":" + t.Minutes.ToString("D2") + ":" + t.Seconds.ToString("D2");
 		return result;
 	}
 
 	public static int[] GetIntArrayFromString(string content, char splitChar)
 	{
-		string[] strArr = content.Split(splitChar);
+		// Empty pieces, such as one left by a trailing separator, are skipped.
+		string[] strArr = content.Split(new char[] { splitChar }, StringSplitOptions.RemoveEmptyEntries);
 		int[] intArr = new int[strArr.Length];
 		for (int i = 0; i < intArr.Length; i++)
 		{
-			// int.Parse throws on any empty piece, such as one left by a trailing separator.
 			intArr[i] = int.Parse(strArr[i]);
 		}
 		return intArr;
@@ -39,7 +38,7 @@ public class UFTextTools
 
 	public static float[] GetFloatArrayFromString(string content, char splitChar)
 	{
-		string[] strArr = content.Split(splitChar);
+		string[] strArr = content.Split(new char[] { splitChar }, StringSplitOptions.RemoveEmptyEntries);
 		float[] intArr = new float[strArr.Length];
 		for (int i = 0; i < intArr.Length; i++)
 		{
@@ -49,7 +48,7 @@ public class UFTextTools
 	}
 
 	/// <summary>
-	/// The text is lowercased first. Allowed are CJK 4E00-9FFF, codes 48-57, 97-123, 65-90 and 45.
+	/// The text is lowercased first. Allowed are CJK 4E00-9FFF, codes 48-57, 97-122, 65-90 and 45.
 	/// Returns true with the first other character, otherwise ch is a space.
 	/// </summary>
 	public static bool ContainsIllegalChar(string content, out char ch)
@@ -61,7 +60,7 @@ public class UFTextTools
 			if (!IsChineseLetter(code))
 			{
 				if (code < 48 || code > 57)
-					if (code < 97 || code > 123)
+					if (code < 97 || code > 122)
 						if (code < 65 || code > 90)
 							if (code != 45)
 							{

@@ -69,6 +69,8 @@ public class PaymentTests
 			PaymentDatabase.Initial();
 			Assert.Equal(new[] { order.TransactionId }, PaymentDatabase.GetUnfinishPayment());
 
+			// Both polls in flight (the first order's and the reopened one's) answer before the order is paid.
+			World.StepUntil(() => Host.Log.Count(m => m.Contains(order.TransactionId + "  waitpay")) >= 2, 20);
 			order.Status = "success";
 			World.StepUntil(() => CoinManager.coin == 5100, 20);
 			Assert.False(World.Find("HuaBu/load").gameObject.activeSelf);
