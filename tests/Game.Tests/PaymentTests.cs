@@ -38,6 +38,11 @@ public class PaymentTests
 			Assert.Equal(3, Host.Log.Count(m => m.Contains(order.TransactionId + "  waitpay")));
 			Assert.Equal(100, CoinManager.coin);
 			Assert.True(World.Find("HuaBu/load").gameObject.activeSelf);
+			// Back from the payment page: loading closes and the order is polled again.
+			Host.Pause(true);
+			Host.Pause(false);
+			Assert.False(World.Find("HuaBu/load").gameObject.activeSelf);
+			World.StepUntil(() => Host.Log.Count(m => m.Contains(order.TransactionId + "  waitpay")) == 4);
 		}
 		finally { server.Stop(); }
 	}
@@ -89,6 +94,9 @@ public class PaymentTests
 		Assert.False(World.Find("HuaBu/load").gameObject.activeSelf);
 		SDKController.Instance.shiBai();
 		Assert.False(World.Find("HuaBu/shiBai").gameObject.activeSelf);
+		World.Find("HuaBu/load").gameObject.SetActive(true);
+		SDKController.Instance.CloseLoadingPanel();
+		Assert.False(World.Find("HuaBu/load").gameObject.activeSelf);
 
 		PaymentServer server = PayServer.Start();
 		try
