@@ -26,7 +26,6 @@ namespace UnityEngine
 		public static string streamingAssetsPath { get { return dataPath + "/StreamingAssets"; } }
 		public static string identifier { get { return "com.stickman.crash"; } }
 		public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
-		public static bool isEditor { get { return false; } }
 		public static SystemLanguage systemLanguage { get; internal set; }
 		public static NetworkReachability internetReachability { get; internal set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
 		public static string loadedLevelName { get; internal set; }
@@ -51,7 +50,6 @@ namespace UnityEngine
 	public class Debug
 	{
 		public static void Log(object message) { Write(Convert.ToString(message)); }
-		public static void LogWarning(object message) { Write("Warning: " + message); }
 		public static void LogError(object message) { Write("Error: " + message); }
 		static void Write(string s) { Host.Log.Add(s); Console.WriteLine(s); }
 	}
@@ -66,14 +64,11 @@ namespace UnityEngine
 		}
 		public static int GetInt(string key, int defaultValue = 0) { return prefs.TryGetValue(key, out string v) && v.StartsWith("i:") ? int.Parse(v.Substring(2)) : defaultValue; }
 		public static int GetInt(string key) { return GetInt(key, 0); }
-		public static float GetFloat(string key, float defaultValue = 0) { return prefs.TryGetValue(key, out string v) && v.StartsWith("f:") ? float.Parse(v.Substring(2), System.Globalization.CultureInfo.InvariantCulture) : defaultValue; }
 		public static string GetString(string key, string defaultValue = "") { return prefs.TryGetValue(key, out string v) && v.StartsWith("s:") ? v.Substring(2) : defaultValue; }
 		public static void SetInt(string key, int value) { prefs[key] = "i:" + value; }
-		public static void SetFloat(string key, float value) { prefs[key] = "f:" + value.ToString(System.Globalization.CultureInfo.InvariantCulture); }
 		public static void SetString(string key, string value) { prefs[key] = "s:" + value; }
 		public static bool HasKey(string key) { return prefs.ContainsKey(key); }
 		public static void DeleteKey(string key) { prefs.Remove(key); }
-		public static void DeleteAll() { prefs.Clear(); }
 		public static void Save()
 		{
 			Directory.CreateDirectory(Application.persistentDataPath);
@@ -168,7 +163,6 @@ namespace UnityEngine
 	{
 		public TextAsset(string text) { this.text = text; }
 		public string text { get; }
-		public byte[] bytes { get { return Encoding.UTF8.GetBytes(text); } }
 	}
 
 	public sealed class AudioClip : Object
@@ -211,7 +205,6 @@ namespace UnityEngine
 		}
 
 		public void Apply() { }
-		public Color GetPixel(int x, int y) { return pixels[y * width + x]; }
 
 		public byte[] EncodeToPNG()
 		{
@@ -298,7 +291,6 @@ namespace UnityEngine
 		public bool isDone { get { return task.IsCompleted; } }
 		public string error { get { return task.IsFaulted ? task.Exception.InnerException.Message : null; } }
 		public byte[] bytes { get { return task.IsCompletedSuccessfully ? task.Result : null; } }
-		public string text { get { return bytes == null ? null : Encoding.UTF8.GetString(bytes); } }
 		public AssetBundle assetBundle { get { return bytes == null ? null : new AssetBundle(bytes); } }
 	}
 

@@ -7,11 +7,10 @@ using System.Linq;
 
 namespace UnityEngine
 {
-	public enum KeyCode { None, S, T, F4, Escape, Space }
+	public enum KeyCode { None, S, T, F4 }
 	public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
 
 	[AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
-	[AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
 	public sealed class AddComponentMenu : Attribute { public AddComponentMenu(string menuName) { } }
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)] public sealed class RequireComponent : Attribute { public RequireComponent(Type requiredComponent) { } }
 
@@ -53,7 +52,6 @@ namespace UnityEngine
 	{
 		public Collision2D(Collider2D collider) { this.collider = collider; }
 		public Collider2D collider { get; }
-		public GameObject gameObject { get { return collider.gameObject; } }
 	}
 
 	public sealed class HingeJoint2D : Behaviour
@@ -73,7 +71,6 @@ namespace UnityEngine
 			return typeof(FieldType) == typeof(AndroidJavaObject) ? (FieldType)(object)new AndroidJavaObject(className + "." + fieldName) : default(FieldType);
 		}
 		public void CallStatic(string methodName, params object[] args) { Debug.Log("Java " + className + "." + methodName + "(" + string.Join(", ", args) + ")"); }
-		public void Call(string methodName, params object[] args) { Debug.Log("Java " + className + "." + methodName + "(" + string.Join(", ", args) + ")"); }
 		public override string ToString() { return className; }
 	}
 
