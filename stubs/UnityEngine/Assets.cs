@@ -266,8 +266,7 @@ namespace UnityEngine
 	public sealed class Sprite : Object
 	{
 		public Rect rect { get; private set; }
-		public Texture2D texture { get; private set; }
-		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) { return new Sprite { rect = rect, texture = texture }; }
+		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) { return new Sprite { rect = rect }; }
 	}
 
 	/// <summary>Fetches file://, jar:file://archive!/entry (read as the file archive/entry) and http(s) addresses.</summary>

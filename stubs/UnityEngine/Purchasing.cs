@@ -28,10 +28,9 @@ namespace UnityEngine.Purchasing
 
 	public class ProductDefinition
 	{
-		public ProductDefinition(string id, ProductType type) { this.id = storeSpecificId = id; this.type = type; }
+		public ProductDefinition(string id, ProductType type) { this.id = storeSpecificId = id; }
 		public string id { get; }
 		public string storeSpecificId { get; }
-		public ProductType type { get; }
 	}
 
 	public class Product
