@@ -5,7 +5,7 @@ using UnityEngine;
 
 /// <summary>
 /// The start: loads scene 0, steps six seconds of game time at 30 frames a second, then prints the
-/// texts on screen.
+/// texts on screen, and closes the game as the player would.
 /// </summary>
 public static class Program
 {
@@ -23,6 +23,7 @@ public static class Program
 		{
 			Console.WriteLine(line);
 		}
+		Host.Quit();
 		return 0;
 	}
 }

@@ -33,7 +33,7 @@ namespace UnityEngine
 		public static IReadOnlyList<string> OpenedURLs { get { return openedURLs; } }
 		public static bool HasQuit { get { return quit; } }
 		public static void OpenURL(string url) { openedURLs.Add(url); Debug.Log("OpenURL " + url); }
-		public static void Quit() { quit = true; Debug.Log("Application.Quit"); }
+		public static void Quit() { quit = true; Debug.Log("Application.Quit"); Host.Quit(); }
 	}
 
 	public sealed class Screen
@@ -269,11 +269,14 @@ namespace UnityEngine
 		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) { return new Sprite { rect = rect }; }
 	}
 
-	/// <summary>Fetches file://, jar:file://archive!/entry (read as the file archive/entry) and http(s) addresses.</summary>
+	/// <summary>
+	/// Fetches file://, jar:file://archive!/entry (read as the file archive/entry) and http(s) addresses.
+	/// LoadFromCacheOrDownload keeps what it fetched under the persistent folder, by the url's file name and the version.
+	/// </summary>
 	public class WWW
 	{
 		static readonly HttpClient http = new HttpClient();
-		readonly Task<byte[]> task;
+		Task<byte[]> task;
 		public WWW(string url)
 		{
 			this.url = url;
@@ -285,7 +288,21 @@ namespace UnityEngine
 				catch (Exception e) { task = Task.FromException<byte[]>(e); }
 			}
 		}
-		public static WWW LoadFromCacheOrDownload(string url, int version) { return new WWW(url); }
+		public static WWW LoadFromCacheOrDownload(string url, int version)
+		{
+			string cached = Path.Combine(Application.persistentDataPath, "Cache", Path.GetFileName(url) + "." + version);
+			if (File.Exists(cached)) return new WWW(cached);
+			WWW www = new WWW(url);
+			www.task = Keep(www.task, cached);
+			return www;
+		}
+		static async Task<byte[]> Keep(Task<byte[]> fetch, string file)
+		{
+			byte[] bytes = await fetch;
+			Directory.CreateDirectory(Path.GetDirectoryName(file));
+			File.WriteAllBytes(file, bytes);
+			return bytes;
+		}
 		public string url { get; }
 		public bool isDone { get { return task.IsCompleted; } }
 		public string error { get { return task.IsFaulted ? task.Exception.InnerException.Message : null; } }

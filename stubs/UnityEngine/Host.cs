@@ -95,7 +95,8 @@ namespace UnityEngine
 
 		public static void PressKey(KeyCode key) { keys.Add(key); }
 		public static void Pause(bool paused) { SendToAll("OnApplicationPause", paused); }
-		public static void Quit() { SendToAll("OnApplicationQuit", null); }
+		/// <summary>The game ends: OnApplicationQuit to the live objects, then PlayerPrefs are written.</summary>
+		public static void Quit() { SendToAll("OnApplicationQuit", null); PlayerPrefs.Save(); }
 		static void SendToAll(string message, object arg)
 		{
 			foreach (GameObject go in objects.ToArray()) if (go.activeInHierarchy) go.SendMessage(message, arg);

@@ -1,3 +1,4 @@
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -47,5 +48,29 @@ public class StartTests
 		Assert.Contains("GUIManager/CoinText: 100", texts);
 		Assert.Contains("ShopForm/CoinsNum: 100", texts);
 		Assert.Equal(12, texts.Count(t => t.StartsWith("Pack")));
+	}
+
+	[Fact]
+	public void TheStartRunTwice_UnlocksTheFirstLaunchOnce()
+	{
+		World.New();
+		string first = Path.GetDirectoryName(Application.dataPath), second = first + "-again", cwd = Directory.GetCurrentDirectory();
+		try
+		{
+			Directory.SetCurrentDirectory(first);
+			Program.Main();
+			int owned = PlayerPrefs.GetInt("Postureown", 0);
+			// The second start reads the folder as the first one left it on closing.
+			foreach (string f in Directory.GetFiles(first, "*", SearchOption.AllDirectories))
+			{
+				Directory.CreateDirectory(Path.GetDirectoryName(f.Replace(first, second)));
+				File.Copy(f, f.Replace(first, second));
+			}
+			Directory.SetCurrentDirectory(second);
+			Program.Main();
+			Assert.True(owned > 0);
+			Assert.Equal(owned, PlayerPrefs.GetInt("Postureown", 0));
+		}
+		finally { Directory.SetCurrentDirectory(cwd); }
 	}
 }

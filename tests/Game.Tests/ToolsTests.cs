@@ -39,7 +39,7 @@ public class ToolsTests
 		Assert.Equal(1, Logged("指定的计时器不存在"));
 
 		timers.CreateTimer(daily, 100f, -1, true).StartTimer();
-		PlayerPrefs.Save();
+		Host.Quit();
 		Host.NewWorld(Application.dataPath, Application.persistentDataPath);
 		timers = UFSingleton<UFTimerManager>.Instance;
 		UFTimer resumed = timers.CreateTimer(daily, 100f, -1, true);
@@ -94,7 +94,7 @@ public class ToolsTests
 	static void Zip(string path, string entry, string text)
 	{
 		Directory.CreateDirectory(Path.GetDirectoryName(path));
-		using (ZipArchive zip = ZipFile.Open(path, ZipArchiveMode.Create))
+		using (ZipArchive zip = ZipFile.Open(path, ZipArchiveMode.Update))
 		using (StreamWriter w = new StreamWriter(zip.CreateEntry(entry).Open())) w.Write(text);
 	}
 
@@ -103,8 +103,9 @@ public class ToolsTests
 	{
 		World.New();
 		Zip(Path.Combine(Application.dataPath, "assets/AssetBundle/Android/ab_zombie.assetsbundle"), "assets/resources/data/levels.txt", "level data");
-		string server = Path.Combine(Application.persistentDataPath, "server.assetsbundle");
+		string server = Path.Combine(Application.persistentDataPath, "down/ab_zombie.assetsbundle");
 		Zip(server, "assets/resources/data/version/zombieab_version.txt", "version:3");
+		Zip(server, "assets/resources/data/levels.txt", "server level data");
 		UFAssetBundleLoader.SERVER_ASSETBUNDEL_PATH = "file://" + server;
 		UFAssetBundleLoader loader = UFSingleton<UFAssetBundleLoader>.Instance;
 		Assert.Equal(1, PlayerPrefs.GetInt("AlreadyCacheAssetbundleToLocal", 0));
@@ -115,7 +116,7 @@ public class ToolsTests
 		loader.LoadDataFromServerAssetBundle("Levels.txt", t => got = t);
 		loader.LoadDataFromServerAssetBundle("missing.txt", t => got = null);
 		Host.Run(0.2f);
-		Assert.Equal("level data", got.text);
+		Assert.Equal("server level data", got.text);
 		Assert.Equal(1, Logged("文件不存在：assets/resources/data/missing.txt"));
 	}
 
