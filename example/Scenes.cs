@@ -41,6 +41,8 @@ public static class Scenes
 		SDKController sdk = Add<SDKController>("SDKController");
 		sdk.itemDataText = Resources.Load<TextAsset>("Configs/ItemsConfig");
 		sdk.gameObject.AddComponent<DontDestroyOnLoad>();
+		sdk.ggPay = Add<GooglePaymentManager>("GooglePaymentManager", sdk.transform);
+		Add<LeaderboardController>("LeaderboardController");
 
 		Add<UFLocalization>("UFLocalization").localization = Resources.Load<TextAsset>("Configs/LocalizationConfig");
 
@@ -98,27 +100,31 @@ public static class Scenes
 		PostureForm postureForm = Add<PostureForm>("PostureForm", canvas.transform);
 		postureForm.postureItemCont = Node("Container", postureForm.transform).transform;
 
-		BuildPaymentPanel();
+		BuildPaymentPanel(sdk);
 	}
 
-	/// <summary>The web payment canvas: the method buttons, the e-mail box and the result panels.</summary>
-	static void BuildPaymentPanel()
+	/// <summary>The web payment canvas: the method buttons, the e-mail box and the result panels, wired to the SDK object.</summary>
+	static void BuildPaymentPanel(SDKController sdk)
 	{
 		Transform huaBu = Node("HuaBu").transform;
-		Transform panel = Node("GameObject", Node("hei", huaBu, false).transform).transform;
+		Transform hei = Node("hei", huaBu, false).transform;
+		Add<Button>("Close", hei).onClick.AddListener(sdk.guanBi);
+		Transform panel = Node("GameObject", hei).transform;
 		Transform mail = Node("youxiang", panel).transform;
-		Add<InputField>("InputField", mail);
+		Add<InputField>("InputField", mail).onEndEdit.AddListener(text => sdk.shiJian());
 		Node("Image (1)", mail, false);
 		Node("Text (1)", mail, false);
-		Add<Button>("zhifu", panel);
+		Add<Button>("zhifu", panel).onClick.AddListener(sdk.zhiFu);
 		for (int i = 0; i < 8; i++)
 		{
+			int index = i;
 			Button method = Add<Button>(i == 0 ? "Button" : "Button (" + i + ")", panel);
+			method.onClick.AddListener(() => sdk.dianJi(index));
 			Node("Image (1)", method.transform, false);
 		}
-		Node("load", huaBu, false);
-		Node("fail", huaBu, false);
-		Node("shiBai", huaBu, false);
+		Add<Button>("Close", Node("load", huaBu, false).transform).onClick.AddListener(sdk.CloseLoadingPanel);
+		Add<Button>("OK", Node("fail", huaBu, false).transform).onClick.AddListener(sdk.shiBai);
+		Add<Button>("OK", Node("shiBai", huaBu, false).transform).onClick.AddListener(sdk.shiBai);
 	}
 
 	/// <summary>The console stands in for the renderer: the texts on screen, top to bottom.</summary>

@@ -14,6 +14,15 @@ namespace UnityEngine.Events
 		public void RemoveListener(UnityAction call) { calls.Remove(call); }
 		public void Invoke() { foreach (UnityAction a in calls.ToArray()) a(); }
 	}
+
+	public delegate void UnityAction<T0>(T0 arg0);
+
+	public class UnityEvent<T0>
+	{
+		readonly List<UnityAction<T0>> calls = new List<UnityAction<T0>>();
+		public void AddListener(UnityAction<T0> call) { calls.Add(call); }
+		public void Invoke(T0 arg0) { foreach (UnityAction<T0> a in calls.ToArray()) a(arg0); }
+	}
 }
 
 namespace UnityEngine.UI
@@ -41,5 +50,11 @@ namespace UnityEngine.UI
 		public ButtonClickedEvent onClick { get { return m_OnClick; } }
 	}
 
-	public class InputField : Selectable { public string text = ""; }
+	public class InputField : Selectable
+	{
+		public class SubmitEvent : Events.UnityEvent<string> { }
+		public string text = "";
+		[NonSerialized] SubmitEvent m_OnEndEdit = new SubmitEvent();
+		public SubmitEvent onEndEdit { get { return m_OnEndEdit; } }
+	}
 }

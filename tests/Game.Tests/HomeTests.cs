@@ -303,13 +303,12 @@ public class HomeTests
 	public void J13_LeaderboardSignsIn_AndReportsEveryBoardBeforeShowingIt()
 	{
 		World.New();
-		World.Home();
 		PlayerPrefs.SetInt("Missions", 4);
 		PlayerPrefs.SetInt("Maps", 2);
 		PlayerPrefs.SetInt("X2Coins", 7);
 		PlayerPrefs.SetInt("0BESTSCORE", 321);
-		LeaderboardController board = World.Add<LeaderboardController>("Leaderboard");
-		Host.Step();
+		World.Home();
+		LeaderboardController board = LeaderboardController.Instance;
 		Assert.Equal(1, LeaderboardController.checkSignIn);
 		Assert.Equal(321, Social.Scores["YOUR_LEADERBOARD_BEST_SCORE_ID"]);
 		UFSingleton<SMBinding>.Instance.OnUnlockVehicle();

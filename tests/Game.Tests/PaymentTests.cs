@@ -16,12 +16,11 @@ public class PaymentTests
 			World.Home();
 			GameObject.Find("Canvas/ShopForm/Pack2").GetComponent<Button>().onClick.Invoke();
 			Assert.True(World.Find("HuaBu/hei").gameObject.activeSelf);
-			SDKController.Instance.dianJi(0);
+			Click("HuaBu/hei/GameObject/Button");
 			Assert.True(World.Find("HuaBu/hei/GameObject/youxiang").gameObject.activeSelf);
-			World.Find("HuaBu/hei/GameObject/youxiang/InputField").GetComponent<InputField>().text = "player@mail.com";
-			SDKController.Instance.shiJian();
+			EndEdit("player@mail.com");
 			Assert.True(World.Find("HuaBu/hei/GameObject/zhifu").GetComponent<Button>().interactable);
-			SDKController.Instance.zhiFu();
+			Click("HuaBu/hei/GameObject/zhifu");
 			Assert.True(World.Find("HuaBu/load").gameObject.activeSelf);
 
 			World.StepUntil(() => Application.OpenedURLs.Count > 0);
@@ -47,16 +46,25 @@ public class PaymentTests
 		finally { server.Stop(); }
 	}
 
+	static void Click(string path) { World.Find(path).GetComponent<Button>().onClick.Invoke(); }
+
+	static void EndEdit(string email)
+	{
+		InputField field = World.Find("HuaBu/hei/GameObject/youxiang/InputField").GetComponent<InputField>();
+		field.text = email;
+		field.onEndEdit.Invoke(email);
+	}
+
 	static void Pay(string email)
 	{
 		GameObject.Find("Canvas/ShopForm/Pack2").GetComponent<Button>().onClick.Invoke();
-		SDKController.Instance.dianJi(0);
+		Click("HuaBu/hei/GameObject/Button");
 		World.Find("HuaBu/hei/GameObject/youxiang/InputField").GetComponent<InputField>().text = email;
-		SDKController.Instance.zhiFu();
+		Click("HuaBu/hei/GameObject/zhifu");
 	}
 
 	[Fact]
-	public void SameProductWithinAMinuteReopensItsPage_OrdersSurviveARestart_AndAPaidOrderAddsTheItemsCoins()
+	public void SameProductWithinAMinuteReopensItsPage_AndAPaidOrderAddsTheItemsCoins()
 	{
 		World.New();
 		PaymentServer server = PayServer.Start();
@@ -70,9 +78,6 @@ public class PaymentTests
 			Assert.Equal(2, Application.OpenedURLs.Count);
 			Assert.Equal(Application.OpenedURLs[0], Application.OpenedURLs[1]);
 			PaymentServer.Order order = server.Orders.Values.Single();
-
-			PaymentDatabase.Initial();
-			Assert.Equal(new[] { order.TransactionId }, PaymentDatabase.GetUnfinishPayment());
 
 			// Both polls in flight (the first order's and the reopened one's) answer before the order is paid.
 			World.StepUntil(() => Host.Log.Count(m => m.Contains(order.TransactionId + "  waitpay")) >= 2, 20);
@@ -92,10 +97,10 @@ public class PaymentTests
 		Pay("player@mail.com");
 		World.StepUntil(() => World.Find("HuaBu/shiBai").gameObject.activeSelf);
 		Assert.False(World.Find("HuaBu/load").gameObject.activeSelf);
-		SDKController.Instance.shiBai();
+		Click("HuaBu/shiBai/OK");
 		Assert.False(World.Find("HuaBu/shiBai").gameObject.activeSelf);
 		World.Find("HuaBu/load").gameObject.SetActive(true);
-		SDKController.Instance.CloseLoadingPanel();
+		Click("HuaBu/load/Close");
 		Assert.False(World.Find("HuaBu/load").gameObject.activeSelf);
 
 		PaymentServer server = PayServer.Start();
@@ -104,18 +109,41 @@ public class PaymentTests
 			Pay("");
 			World.StepUntil(() => World.Find("HuaBu/fail").gameObject.activeSelf);
 			Assert.Empty(server.Orders);
+			Click("HuaBu/fail/OK");
+			Assert.False(World.Find("HuaBu/fail").gameObject.activeSelf);
 		}
 		finally { server.Stop(); }
 
-		World.Find("HuaBu/hei/GameObject/youxiang/InputField").GetComponent<InputField>().text = "player@";
-		SDKController.Instance.shiJian();
+		EndEdit("player@");
 		Assert.False(World.Find("HuaBu/hei/GameObject/zhifu").GetComponent<Button>().interactable);
 		Assert.True(World.Find("HuaBu/hei/GameObject/youxiang/Image (1)").gameObject.activeSelf);
 		Assert.True(World.Find("HuaBu/hei/GameObject/youxiang/Text (1)").gameObject.activeSelf);
-		SDKController.Instance.dianJi(1);
+		Click("HuaBu/hei/GameObject/Button (1)");
 		Assert.True(World.Find("HuaBu/hei/GameObject/zhifu").GetComponent<Button>().interactable);
 		Assert.False(World.Find("HuaBu/hei/GameObject/youxiang").gameObject.activeSelf);
-		SDKController.Instance.guanBi();
+		Click("HuaBu/hei/Close");
 		Assert.False(World.Find("HuaBu/hei").gameObject.activeSelf);
+	}
+
+	[Fact]
+	public void AnOrderLeftUnfinishedByAnEarlierRun_IsPolledWhenHomeLoads_AndPaysItsCoinsOnce()
+	{
+		World.New();
+		PaymentServer server = PayServer.Start();
+		try
+		{
+			World.Home();
+			Pay("player@mail.com");
+			World.StepUntil(() => Host.Log.Count(m => m.Contains("  waitpay")) == 1);
+			Host.Quit();
+			Host.NewWorld(Application.dataPath, Application.persistentDataPath);
+			server.Orders.Values.Single().Status = "success";
+			World.Home();
+			World.StepUntil(() => CoinManager.coin == 5100);
+			Host.Run(6f);
+			Assert.Equal(5100, CoinManager.coin);
+			Assert.Empty(PaymentDatabase.GetUnfinishPayment());
+		}
+		finally { server.Stop(); }
 	}
 }

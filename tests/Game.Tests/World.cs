@@ -37,6 +37,7 @@ public static class World
 		Host.NewWorld(assets, persistent);
 		CoinManager.coin = GameData.ORIGION_COINS;
 		BadLogic.nameMap = 0;
+		LeaderboardController.checkSignIn = 0;
 		typeof(AdMobSDKManagerAndroid).GetField("alreadyInitial", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
 	}
 
