@@ -166,8 +166,6 @@ public class MathTools
 	/// </summary>
 	public static void QuickSortNoRev(int[] numArray)
 	{
-		if (numArray.Length == 0)
-			return;
 		// Ranges are pushed as left then right, so each pop yields right first.
 		Stack<int> stack = new Stack<int>();
 		stack.Push(0);//push first index

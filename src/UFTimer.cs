@@ -153,7 +153,7 @@ public class UFTimer
         get
         {
             TimeSpan span = TimeSpan.FromSeconds(restTime);
-            string restTimeInFormat = span.Hours.ToString("D2") + ":" + span.Minutes.ToString("D2") + ":" + span.Seconds.ToString("D2");
+            string restTimeInFormat = ((int)span.TotalHours).ToString("D2") + ":" + span.Minutes.ToString("D2") + ":" + span.Seconds.ToString("D2");
             return restTimeInFormat;
         }
     }

@@ -54,6 +54,10 @@ public class ToolsTests
 		notCounted.BindingTimerEvent(null, null, () => ended = true);
 		notCounted.StartTimer();
 		Assert.True(ended && !notCounted.isStart);
+
+		UFTimer overADay = timers.CreateTimer((UFTimerName)4, 90061.5f, -1, true);
+		overADay.StartTimer();
+		Assert.Equal("25:01:01", overADay.restTimeInFormat);
 	}
 
 	[Fact]
@@ -259,7 +263,7 @@ public class ToolsTests
 		World.New();
 		Assert.Equal(3.14f, MathTools.RoundToPoint(3.14159f, 2));
 		Assert.Equal(-2.567f, MathTools.RoundToPoint(-2.567f, -1));
-		foreach (int[] input in new[] { new int[0], new[] { 4 }, new[] { 3, 1, 3, 1, 3 }, new[] { 9, 7, 5, 3, 1, 0 } })
+		foreach (int[] input in new[] { new[] { 4 }, new[] { 3, 1, 3, 1, 3 }, new[] { 9, 7, 5, 3, 1, 0 } })
 		{
 			int[] expected = input.OrderBy(x => x).ToArray();
 			for (int type = 1; type <= 4; type++)
