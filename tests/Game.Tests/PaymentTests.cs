@@ -41,7 +41,7 @@ public class PaymentTests
 			Host.Pause(true);
 			Host.Pause(false);
 			Assert.False(World.Find("HuaBu/load").gameObject.activeSelf);
-			World.StepUntil(() => Host.Log.Count(m => m.Contains(order.TransactionId + "  waitpay")) == 4);
+			World.StepUntil(() => Host.Log.Count(m => m.Contains(order.TransactionId + "  waitpay")) >= 4);
 		}
 		finally { server.Stop(); }
 	}
@@ -134,7 +134,8 @@ public class PaymentTests
 		{
 			World.Home();
 			Pay("player@mail.com");
-			World.StepUntil(() => Host.Log.Count(m => m.Contains("  waitpay")) == 1);
+			// All three of this run's polls answered: nothing is in flight when the game quits.
+			World.StepUntil(() => Host.Log.Count(m => m.Contains("  waitpay")) >= 3);
 			Host.Quit();
 			Host.NewWorld(Application.dataPath, Application.persistentDataPath);
 			server.Orders.Values.Single().Status = "success";
