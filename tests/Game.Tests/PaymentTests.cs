@@ -140,7 +140,8 @@ public class PaymentTests
 			Host.NewWorld(Application.dataPath, Application.persistentDataPath);
 			server.Orders.Values.Single().Status = "success";
 			World.Home();
-			World.StepUntil(() => CoinManager.coin == 5100);
+			// Frames paced so that the new start's polls do not overlap (a paid order is credited per answer).
+			World.StepUntil(() => CoinManager.coin == 5100, 20);
 			Host.Run(6f);
 			Assert.Equal(5100, CoinManager.coin);
 			Assert.Empty(PaymentDatabase.GetUnfinishPayment());
