@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 
 public class UFTimer
@@ -190,11 +191,11 @@ public class UFTimer
         get
         {
             return Convert.ToDateTime(PlayerPrefs.GetString(UFTimerManager.LAST_RECORD_TIME_STRING + timerName,
-                string.Empty));
+                string.Empty), CultureInfo.InvariantCulture);
         }
         private set
         {
-            PlayerPrefs.SetString(UFTimerManager.LAST_RECORD_TIME_STRING + timerName, value.ToString());
+            PlayerPrefs.SetString(UFTimerManager.LAST_RECORD_TIME_STRING + timerName, value.ToString(CultureInfo.InvariantCulture));
         }
     }
 
@@ -230,6 +231,7 @@ public class UFTimer
         this.onUpdate = null;
         this.onPause = null;
         this.onEnd = null;
+        this.onLoopsOver = null;
     }
 
     /// <summary>
@@ -267,6 +269,7 @@ public class UFTimer
             isStart = true;
             currentTime = Time.time;
             endTime = Time.time + restTime_float;
+            startTime = endTime - duration;
             if (onStart != null)
             {
                 onStart();

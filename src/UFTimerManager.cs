@@ -28,7 +28,7 @@ public class UFTimerManager : UFSingleton<UFTimerManager>
 
     private void Update()
     {
-        foreach (UFTimer timer in timerList.Values)
+        foreach (UFTimer timer in new List<UFTimer>(timerList.Values))
         {
             timer.UpdateTimer();
         }
@@ -61,14 +61,12 @@ public class UFTimerManager : UFSingleton<UFTimerManager>
     public UFTimer CreateTimer(UFTimerName timerName, float duration, int _loopTimes = -1, bool _countFirstTime = false,
         bool _ignoreTimeScale = true)
     {
-        UFTimer timer = new UFTimer(timerName, duration, _loopTimes, _countFirstTime, _ignoreTimeScale);
-
         if (!timerList.ContainsKey(timerName))
         {
-            timerList.Add(timerName, timer);
+            timerList.Add(timerName, new UFTimer(timerName, duration, _loopTimes, _countFirstTime, _ignoreTimeScale));
         }
 
-        return timer;
+        return timerList[timerName];
     }
 
     /// <summary>
@@ -83,14 +81,12 @@ public class UFTimerManager : UFSingleton<UFTimerManager>
     public UFTimer CreateTimer(UFTimerName timerName, DateTime _dateTime, int _loopTimes = -1, bool _countFirstTime = false,
         bool _ignoreTimeScale = true)
     {
-        UFTimer timer = new UFTimer(timerName, _dateTime, _loopTimes, _countFirstTime, _ignoreTimeScale);
-
         if (!timerList.ContainsKey(timerName))
         {
-            timerList.Add(timerName, timer);
+            timerList.Add(timerName, new UFTimer(timerName, _dateTime, _loopTimes, _countFirstTime, _ignoreTimeScale));
         }
 
-        return timer;
+        return timerList[timerName];
     }
 
     /// <summary>

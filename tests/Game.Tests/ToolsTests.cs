@@ -24,6 +24,8 @@ public class ToolsTests
 		UFTimer timer = timers.CreateTimer(looping, 1f, 2, true);
 		timer.BindingTimerEvent(() => got.Add("start"), null, () => got.Add("end"), null, () => got.Add("over"));
 		timer.StartTimer();
+		Assert.Same(timer, timers.CreateTimer(looping, 1f, 2, true));
+		Assert.Same(timer, timers.CreateTimer(looping, DateTime.Now.AddSeconds(1), 2, true));
 		Assert.Equal(1, PlayerPrefs.GetInt("UFLoopTimes1", 0));
 		Host.Run(0.5f);
 		Assert.Equal(0.5f, timer.progress, 2);
@@ -42,10 +44,12 @@ public class ToolsTests
 		Host.Quit();
 		Host.NewWorld(Application.dataPath, Application.persistentDataPath);
 		timers = UFSingleton<UFTimerManager>.Instance;
+		Host.Run(50f);
 		UFTimer resumed = timers.CreateTimer(daily, 100f, -1, true);
 		resumed.StartTimer();
 		Assert.True(resumed.isStart);
 		Assert.InRange(resumed.restTime, 98f, 100f);
+		Assert.InRange(resumed.progress, 0f, 0.05f);
 		timers.DeleteTimer(daily);
 		Assert.False(PlayerPrefs.HasKey("UFLastRecordTime2"));
 
@@ -54,6 +58,12 @@ public class ToolsTests
 		notCounted.BindingTimerEvent(null, null, () => ended = true);
 		notCounted.StartTimer();
 		Assert.True(ended && !notCounted.isStart);
+
+		UFTimer chain = timers.CreateTimer((UFTimerName)5, 0.1f, -1, true);
+		chain.BindingTimerEvent(null, null, () => timers.CreateTimer((UFTimerName)6, 1f, -1, true).StartTimer());
+		chain.StartTimer();
+		Host.Run(0.2f);
+		Assert.True(timers.GetTimer((UFTimerName)6).isStart);
 
 		UFTimer overADay = timers.CreateTimer((UFTimerName)4, 90061.5f, -1, true);
 		overADay.StartTimer();
