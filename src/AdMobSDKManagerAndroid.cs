@@ -5,10 +5,11 @@ public class AdMobSDKManagerAndroid : MonoBehaviour, IAdMobSDKManager {
     public event System.Action<bool> onInterCloseEvent;
 
     admob.Admob ad;
+    System.Action interCallback;
     /// <summary>
-    /// Static, so setup runs once per process even if the component is recreated.
+    /// Setup runs once per component; a recreated component sets itself up again.
     /// </summary>
-    static bool alreadyInitial = false;
+    bool alreadyInitial = false;
     public bool InterAdsIsReady() {
         return ad.isInterstitialReady();
     }
@@ -43,6 +44,14 @@ public class AdMobSDKManagerAndroid : MonoBehaviour, IAdMobSDKManager {
 	*/
     void onInterstitialEvent(string eventName, string msg) {
         SDKController.SDKLog("插屏 " + eventName + " " + msg, "Admob");
+        if (eventName == admob.AdmobEvent.onAdClosed) {
+            if (interCallback != null) {
+                interCallback();
+            }
+            if (onInterCloseEvent != null) {
+                onInterCloseEvent(true);
+            }
+        }
     }
 
 
@@ -68,6 +77,7 @@ public class AdMobSDKManagerAndroid : MonoBehaviour, IAdMobSDKManager {
 
     public void ShowAd_Inter(System.Action callback = null) {
         SDKController.SDKLog("调用显示插屏", "Admob");
+        interCallback = callback;
         if (ad.isInterstitialReady()) {
             SDKController.SDKLog("显示插屏", "Admob");
             ad.showInterstitial();

@@ -22,8 +22,8 @@ public class SDKController : Singleton<SDKController>
 	public bool showBanner;
 	public int interCount;
 
-	private Dictionary<VideoAdsType, int> videoChance;
-	private Dictionary<InterstialAdsType, int> interstitialChance;
+	private Dictionary<VideoAdsType, int> videoChance = new Dictionary<VideoAdsType, int>();
+	private Dictionary<InterstialAdsType, int> interstitialChance = new Dictionary<InterstialAdsType, int>();
 
 	public TextAsset itemDataText;
 
@@ -177,6 +177,10 @@ public class SDKController : Singleton<SDKController>
 
         if (closeChance)
         {
+            if (callback != null)
+            {
+                callback(false);
+            }
             return;
         }
 
@@ -217,6 +221,11 @@ public class SDKController : Singleton<SDKController>
             else
             {
                 _unityAds.Initial();
+            }
+
+            if (!vdc_v && !vdc_f && callback != null)
+            {
+                callback(false);
             }
         }
     }

@@ -98,7 +98,7 @@ public class SMBinding : UFSingleton<SMBinding>
 				{
 					AddCoins(300);
 					ShowCoinsAcquireAnim(300);
-					Singleton<SDKController>.Instance._umeng.BonusCount(100, BonusSource.ShareReward);
+					Singleton<SDKController>.Instance._umeng.BonusCount(300, BonusSource.ShareReward);
 					PlayerPrefs.SetInt("ShareReward", 1);
 				}
 			}
@@ -111,10 +111,12 @@ public class SMBinding : UFSingleton<SMBinding>
 	/// </summary>
 	public void OnFreeCoinsButtonClick()
 	{
-		// Each time the video callback fires it grants 100 coins, reports them to analytics and
+		// Each time the video callback reports success it grants 100 coins, reports them to analytics and
 		// plays the reward animation.
 		Singleton<SDKController>.Instance.ShowVideoAds((success) =>
 		{
+			if (!success)
+				return;
 			AddCoins(100);
 			Singleton<SDKController>.Instance._umeng.BonusCount(100, BonusSource.VideoReward);
 			ShowCoinsAcquireAnim(100);
@@ -130,6 +132,8 @@ public class SMBinding : UFSingleton<SMBinding>
 	{
 		Singleton<SDKController>.Instance.ShowVideoAds((success) =>
 		{
+			if (!success)
+				return;
 			AddCoins(100);
 			Singleton<SDKController>.Instance._umeng.BonusCount(100, BonusSource.VideoReward);
 			ShowCoinsAcquireAnim(100);

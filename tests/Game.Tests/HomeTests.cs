@@ -84,6 +84,12 @@ public class HomeTests
 	{
 		World.New();
 		World.Home();
+		// Before the parameters are read no ad shows, and an ad not shown pays nothing.
+		UFSingleton<SMBinding>.Instance.OnFreeCoinsButtonClick();
+		UFSingleton<SMBinding>.Instance.OnFreeCoinsButtonClick_StartForm();
+		SDKController.Instance.ShowInterAds();
+		Assert.Equal(100, CoinManager.coin);
+		Assert.Equal(0, Logged("显示插屏"));
 		Host.Run(3f);
 		UFSingleton<SMBinding>.Instance.OnFreeCoinsButtonClick();
 		Assert.Equal(200, CoinManager.coin);
@@ -96,6 +102,14 @@ public class HomeTests
 		SDKController.Instance.ShowBannerAd();
 		SDKController.Instance.HideBannerAd();
 		Assert.Equal(1, Logged("Admob banner shown defaultBanner") * Logged("Admob banner removed defaultBanner"));
+		bool closed = false;
+		GameObject.Find("AdmobSDKManager").GetComponent<AdMobSDKManagerAndroid>().ShowAd_Inter(() => closed = true);
+		Assert.True(closed);
+
+		// A recreated Admob manager sets itself up again.
+		AdMobSDKManagerAndroid again = World.Add<AdMobSDKManagerAndroid>("AdmobAgain");
+		again.Initial();
+		Assert.True(again.InterAdsIsReady());
 	}
 
 	[Fact]
@@ -178,7 +192,7 @@ public class HomeTests
 		Assert.Equal(1, Logged("PlayOneShot screenShot"));
 		Assert.Equal(1, Logged("ShareSDK share"));
 		Assert.Equal(400, CoinManager.coin);
-		Assert.Equal(1, Logged("Umeng bonus 100 ShareReward"));
+		Assert.Equal(1, Logged("Umeng bonus 300 ShareReward"));
 		Assert.Equal("+300", GameObject.Find("Canvas/FreeCoinReward/Panel/Coins").GetComponent<Text>().text);
 		binding.OnShareButtonClick_StartScene();
 		Assert.Equal(2, Logged("ShareSDK share"));

@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -38,7 +37,6 @@ public static class World
 		CoinManager.coin = GameData.ORIGION_COINS;
 		BadLogic.nameMap = 0;
 		LeaderboardController.checkSignIn = 0;
-		typeof(AdMobSDKManagerAndroid).GetField("alreadyInitial", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
 	}
 
 	public static T Add<T>(string name, Transform parent = null) where T : Component
