@@ -77,9 +77,9 @@ public class ItemsData : MonoBehaviour {
                 itemDisplayName = node.SelectSingleNode("DisplayName").FirstChild.Value;
             }
             // CurrencyNumber and Price are required. Empty or non-numeric text throws.
-            // double.Parse uses the current culture.
+            // Price is written with a dot, read the same whatever the device's culture.
             int item_currencyNumber = int.Parse(node.SelectSingleNode("CurrencyNumber").FirstChild.Value);
-            double item_price = double.Parse(node.SelectSingleNode("Price").FirstChild.Value);
+            double item_price = double.Parse(node.SelectSingleNode("Price").FirstChild.Value, System.Globalization.CultureInfo.InvariantCulture);
             string description = string.Empty;
             if (node.SelectSingleNode("Description").FirstChild != null) {
                 description = node.SelectSingleNode("Description").FirstChild.Value;

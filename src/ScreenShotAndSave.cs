@@ -47,9 +47,11 @@ public class ScreenShotAndSave : UFSingleton<ScreenShotAndSave>
         int height = width * 3 / 5;
         Texture2D tex = new Texture2D(width, height, TextureFormat.RGB24, false);
         tex.ReadPixels(new Rect(Screen.width / 2f - width / 2 + offset.x * Screen.width, Screen.height / 2f - height / 2 + offset.y * Screen.height,
-            Screen.width / 2f + width / 2 + offset.x * Screen.width, Screen.height / 2f + height / 2 + offset.y * Screen.height),
+            width, height),
             0, 0);
         tex.Apply();
+        Destroy(texture);
+        Destroy(lastScreenShot);
         texture = tex;
         lastScreenShot = Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), new Vector2(0, 0));
 

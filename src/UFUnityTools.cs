@@ -185,8 +185,8 @@ public class UFUnityTools
 	public static string GetStreamingDataPath()
 	{
 		string path = string.Empty;
-		// Builds a jar URL into the APK's assets folder on every platform.
-		path = "jar:file://" + Application.dataPath + "!/assets";
+		// A jar URL into the APK's assets folder on Android, the streaming assets folder elsewhere.
+		path = Application.platform == RuntimePlatform.Android ? "jar:file://" + Application.dataPath + "!/assets" : Application.streamingAssetsPath;
 		return path;
 	}
 

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.Purchasing;
@@ -27,10 +28,13 @@ public class HomeTests
 	public void J5_ShopShowsPacksAndCoins_OpensCoinShop_Closes_AndAPackOpensThePaymentPanel()
 	{
 		World.New();
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
 		World.Home();
 		Shop = GameObject.Find("Canvas/ShopForm").transform;
 		Assert.Equal("+250000", Shop.Find("Pack5/Coins").GetComponent<Text>().text);
 		Assert.Equal(19.99.ToString("C2"), Shop.Find("Pack5/Prices").GetComponent<Text>().text);
+		CultureInfo.CurrentCulture = culture;
 		CoinManager.coin = 777;
 		Host.Step();
 		Assert.Equal("777", Shop.Find("CoinsNum").GetComponent<Text>().text);

@@ -221,6 +221,7 @@ public class ToolsTests
 		string dir = Path.Combine(Application.persistentDataPath, "texts");
 		UFUnityTools.GenerateTextFile("hello", dir, "a.txt");
 		Assert.Equal("hello", File.ReadAllText(Path.Combine(dir, "a.txt")));
+		Assert.Equal(Application.streamingAssetsPath, UFUnityTools.GetStreamingDataPath());
 		Quaternion q = UFUnityTools.GetQuaternionByAxisAndAngle(new Vector3(0, 0, 1), 90);
 		Assert.Equal(90f, q.eulerAngles.z, 3);
 
