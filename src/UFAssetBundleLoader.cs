@@ -83,7 +83,10 @@ public class UFAssetBundleLoader : UFSingleton<UFAssetBundleLoader>
         {
             cacheAssetbundleToLocal = true;
         }
-        bundle.assetBundle.Unload(false);
+        if (bundle.error == null && bundle.assetBundle != null)
+        {
+            bundle.assetBundle.Unload(false);
+        }
         OnUnloadAssetBundle();
     }
 
@@ -190,7 +193,7 @@ public class UFAssetBundleLoader : UFSingleton<UFAssetBundleLoader>
         WWW bundle;
         bundle = WWW.LoadFromCacheOrDownload(LOCAL_ASSETBUNDLE_PATH, localVersion);
         yield return bundle;
-        if (bundle.isDone)
+        if (bundle.isDone && bundle.error == null)
         {
             Debug.Log(LOCAL_ASSETBUNDLE_PATH);
             string[] assetNames = bundle.assetBundle.GetAllAssetNames();
@@ -225,7 +228,10 @@ public class UFAssetBundleLoader : UFSingleton<UFAssetBundleLoader>
                 Debug.Log("文件不存在：" + fileName);
             }
         }
-        bundle.assetBundle.Unload(false);
+        if (bundle.error == null && bundle.assetBundle != null)
+        {
+            bundle.assetBundle.Unload(false);
+        }
         OnUnloadAssetBundle();
     }
 

@@ -132,6 +132,19 @@ public class ToolsTests
 		Host.Run(0.2f);
 		Assert.Equal("server level data", got.text);
 		Assert.Equal(1, Logged("文件不存在：assets/resources/data/missing.txt"));
+
+		// No bundle anywhere: caching and the load fail, and a later load still runs.
+		World.New();
+		UFAssetBundleLoader.SERVER_ASSETBUNDEL_PATH = "file://" + Path.Combine(Application.persistentDataPath, "none");
+		loader = UFSingleton<UFAssetBundleLoader>.Instance;
+		got = null;
+		loader.LoadDataFromServerAssetBundle("Levels.txt", t => got = t);
+		Host.Run(0.2f);
+		Assert.True(got == null && PlayerPrefs.GetInt("AlreadyCacheAssetbundleToLocal", 0) == 0);
+		Zip(Path.Combine(Application.dataPath, "assets/AssetBundle/Android/ab_zombie.assetsbundle"), "assets/resources/data/levels.txt", "level data");
+		loader.LoadDataFromServerAssetBundle("Levels.txt", t => got = t);
+		Host.Run(0.2f);
+		Assert.Equal("level data", got.text);
 	}
 
 	[Fact]
