@@ -49,8 +49,8 @@ public class GameEndForm : MonoBehaviour
 			this.screenShot.sprite = UFSingleton<ScreenShotAndSave>.Instance.lastScreenShot;
 			// Height follows the fixed width to keep the shot's aspect, so a 1920x1080 shot in a
 			// 400-wide image becomes 225 high.
-			float num = UFSingleton<ScreenShotAndSave>.Instance.lastScreenShot.rect.width / UFSingleton<ScreenShotAndSave>.Instance.lastScreenShot.rect.height;
-			this.screenShot.GetComponent<RectTransform>().sizeDelta = new Vector2(this.screenShot.GetComponent<RectTransform>().sizeDelta.x, this.screenShot.GetComponent<RectTransform>().sizeDelta.x / num);
+			float aspect = UFSingleton<ScreenShotAndSave>.Instance.lastScreenShot.rect.width / UFSingleton<ScreenShotAndSave>.Instance.lastScreenShot.rect.height;
+			this.screenShot.GetComponent<RectTransform>().sizeDelta = new Vector2(this.screenShot.GetComponent<RectTransform>().sizeDelta.x, this.screenShot.GetComponent<RectTransform>().sizeDelta.x / aspect);
 		}
 		else
 		{
@@ -58,10 +58,10 @@ public class GameEndForm : MonoBehaviour
 		}
 		// Every part is reset to Normal first so injuries from an earlier round do not carry over.
 		this.ShowNormal();
-		foreach (string text in PlayerControlManager.Instance.collisionInfo.Keys)
+		foreach (string partName in PlayerControlManager.Instance.collisionInfo.Keys)
 		{
 			// Keys that match no child name are ignored.
-			this.ShowXrayPart(text);
+			this.ShowXrayPart(partName);
 		}
 	}
 

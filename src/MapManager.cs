@@ -12,10 +12,10 @@ public class MapManager : MonoBehaviour
         indexMap = BadLogic.nameMap;
         var map = Instantiate(Maps[indexMap]);
         map.transform.position = Vector3.zero;
-        var MapConfigScript = map.GetComponent<MapConfigScript>();
+        var mapConfig = map.GetComponent<MapConfigScript>();
 
         // The map's Awake has already filled _Center and sizeCam.
-        cameraEffect.setInfo(MapConfigScript._Center.position, MapConfigScript.sizeCam);
+        cameraEffect.setInfo(mapConfig._Center.position, mapConfig.sizeCam);
 
     }
 }

@@ -60,10 +60,9 @@ public class UFObjectsPool : UFSingleton<UFObjectsPool>
 
     void Awake()
     {
-        GameObject container_ = new GameObject("ObjectsContainer");
-        container = container_.transform;
+        container = new GameObject("ObjectsContainer").transform;
 
-        this.container.transform.position = new Vector3(0, 10000, 0);
+        this.container.position = new Vector3(0, 10000, 0);
     }
 
 
@@ -197,9 +196,9 @@ public class UFObjectsPool : UFSingleton<UFObjectsPool>
     /// </summary>
     public void ResetObjects()
     {
-        foreach (var key in allObjectsDic)
+        foreach (var pair in allObjectsDic)
         {
-            PoolObjectData obj = key.Value;
+            PoolObjectData obj = pair.Value;
             while (obj.usedObjects.Count > 0)
             {
                 GameObject go = obj.usedObjects.First.Value;

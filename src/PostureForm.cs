@@ -33,14 +33,14 @@ public class PostureForm : MonoBehaviour
 		{
 			for (int i = 0; i < postureByVehicle.Count; i++)
 			{
-				GameObject gameObject = UFSingleton<UFResourcesManager>.Instance.LoadResources<GameObject>("Prefabs/PostureItem", false);
-				PostureItem component = gameObject.GetComponent<PostureItem>();
-				component.index = i;
-				component.UpdateData(vehicleName, postureByVehicle[i].postureIcon.name, postureByVehicle[i].postureIcon, postureByVehicle[i].coins);
+				GameObject item = UFSingleton<UFResourcesManager>.Instance.LoadResources<GameObject>("Prefabs/PostureItem", false);
+				PostureItem postureItem = item.GetComponent<PostureItem>();
+				postureItem.index = i;
+				postureItem.UpdateData(vehicleName, postureByVehicle[i].postureIcon.name, postureByVehicle[i].postureIcon, postureByVehicle[i].coins);
 				// SetParent keeps world scale by default, so localScale is reset afterwards to
 				// cancel the container's scale.
-				gameObject.transform.SetParent(this.postureItemCont);
-				gameObject.transform.localScale = Vector3.one;
+				item.transform.SetParent(this.postureItemCont);
+				item.transform.localScale = Vector3.one;
 			}
 		}
 	}

@@ -239,7 +239,7 @@ public class SDKController : Singleton<SDKController>
 	{
         if(_rate.NeedToShowRate())
         {
-            _rate.Rate((succrss) =>
+            _rate.Rate((success) =>
             {
             }); 
         }
@@ -458,9 +458,9 @@ public class SDKController : Singleton<SDKController>
 			Debug.Log("进入后台");
 
 		} else {
-			float dd=Time.realtimeSinceStartup-exitTime;
-			Debug.Log("返回游戏，后台时长："+dd);
-			nextShowInterTime+=dd;
+			float pauseTime=Time.realtimeSinceStartup-exitTime;
+			Debug.Log("返回游戏，后台时长："+pauseTime);
+			nextShowInterTime+=pauseTime;
 			GameObject.Find ("HuaBu").transform.Find ("load").gameObject.SetActive(false);
 		}
 	}
@@ -470,9 +470,9 @@ public class SDKController : Singleton<SDKController>
 	/// </summary>
 	public void pingLun()
 	{
-		_rate.Rate((succrss) =>
+		_rate.Rate((success) =>
 			{
-				if (succrss)
+				if (success)
 				{
 					UFSingleton<SMBinding>.Instance.AddCoins(100);
 				}
@@ -488,10 +488,10 @@ public class SDKController : Singleton<SDKController>
 	{
 		curItem = (ItemName)item;
 		Debug.Log(item + "输出" + curItem);
-		int kk = Singleton<DGParamManager>.Instance.GetParam_Int(DGParamsType.showIAP,-1);
-		if (kk == 1){
+		int showIAP = Singleton<DGParamManager>.Instance.GetParam_Int(DGParamsType.showIAP,-1);
+		if (showIAP == 1){
 			GameObject.Find("HuaBu").transform.Find("hei").gameObject.SetActive(true);
-		}else if(kk == 0) {
+		}else if(showIAP == 0) {
 			SDKController.Instance.PurchaseItem(curItem, (success) =>
 				{
 					if (success)
@@ -702,10 +702,10 @@ public class SDKController : Singleton<SDKController>
 		if (m_fangShi == 0)
 		{
 			GameObject.Find("HuaBu").transform.Find("load").gameObject.SetActive(true);
-			GooglePay_PaymentChannel zffs = GooglePay_PaymentChannel.PayPal;
+			GooglePay_PaymentChannel channel = GooglePay_PaymentChannel.PayPal;
 			GooglePayData data = new GooglePayData();
 			data.productName = ItemsData.itemsInfo[curItem].displayName;
-			data.channel = zffs;
+			data.channel = channel;
             data.email = GameObject.Find("HuaBu").transform.Find("hei/GameObject/youxiang/InputField").GetComponent<InputField>().text;
             data.amount = ItemsData.itemsInfo[curItem].price.ToString();
 			UFSingleton<GooglePaymentManager>.Instance.Pay(data);
@@ -742,10 +742,10 @@ public class SDKController : Singleton<SDKController>
 		else if (m_fangShi == 2)
 		{
 			GameObject.Find("HuaBu").transform.Find("load").gameObject.SetActive(true);
-			GooglePay_PaymentChannel zffs = GooglePay_PaymentChannel.aptg_PS;
+			GooglePay_PaymentChannel channel = GooglePay_PaymentChannel.aptg_PS;
 			GooglePayData data = new GooglePayData();
 			data.productName = ItemsData.itemsInfo[curItem].displayName;
-			data.channel = zffs;
+			data.channel = channel;
             data.email = GameObject.Find("HuaBu").transform.Find("hei/GameObject/youxiang/InputField").GetComponent<InputField>().text;
             data.amount = ItemsData.itemsInfo[curItem].price.ToString();
 			UFSingleton<GooglePaymentManager>.Instance.Pay(data);
@@ -753,10 +753,10 @@ public class SDKController : Singleton<SDKController>
 		else if (m_fangShi == 3)
 		{
 			GameObject.Find("HuaBu").transform.Find("load").gameObject.SetActive(true);
-			GooglePay_PaymentChannel zffs = GooglePay_PaymentChannel.aytm_PS;
+			GooglePay_PaymentChannel channel = GooglePay_PaymentChannel.aytm_PS;
 			GooglePayData data = new GooglePayData();
 			data.productName = ItemsData.itemsInfo[curItem].displayName;
-			data.channel = zffs;
+			data.channel = channel;
             data.email = GameObject.Find("HuaBu").transform.Find("hei/GameObject/youxiang/InputField").GetComponent<InputField>().text;
             data.amount = ItemsData.itemsInfo[curItem].price.ToString();
 			UFSingleton<GooglePaymentManager>.Instance.Pay(data);
@@ -764,10 +764,10 @@ public class SDKController : Singleton<SDKController>
 		else if (m_fangShi == 4)
 		{
 			GameObject.Find("HuaBu").transform.Find("load").gameObject.SetActive(true);
-			GooglePay_PaymentChannel zffs = GooglePay_PaymentChannel.Alipay_H5;
+			GooglePay_PaymentChannel channel = GooglePay_PaymentChannel.Alipay_H5;
 			GooglePayData data = new GooglePayData();
 			data.productName = ItemsData.itemsInfo[curItem].displayName;
-			data.channel = zffs;
+			data.channel = channel;
             data.email = GameObject.Find("HuaBu").transform.Find("hei/GameObject/youxiang/InputField").GetComponent<InputField>().text;
             data.amount = ItemsData.itemsInfo[curItem].price.ToString();
 			UFSingleton<GooglePaymentManager>.Instance.Pay(data);
@@ -775,10 +775,10 @@ public class SDKController : Singleton<SDKController>
 		else if (m_fangShi == 5)
 		{
 			GameObject.Find("HuaBu").transform.Find("load").gameObject.SetActive(true);
-			GooglePay_PaymentChannel zffs = GooglePay_PaymentChannel.Credit_JCB;
+			GooglePay_PaymentChannel channel = GooglePay_PaymentChannel.Credit_JCB;
 			GooglePayData data = new GooglePayData();
 			data.productName = ItemsData.itemsInfo[curItem].displayName;
-			data.channel = zffs;
+			data.channel = channel;
             data.email = GameObject.Find("HuaBu").transform.Find("hei/GameObject/youxiang/InputField").GetComponent<InputField>().text;
             data.amount = ItemsData.itemsInfo[curItem].price.ToString();
 			UFSingleton<GooglePaymentManager>.Instance.Pay(data);
@@ -786,10 +786,10 @@ public class SDKController : Singleton<SDKController>
 		else if (m_fangShi == 6)
 		{
 			GameObject.Find("HuaBu").transform.Find("load").gameObject.SetActive(true);
-			GooglePay_PaymentChannel zffs = GooglePay_PaymentChannel.Credit_Visa;
+			GooglePay_PaymentChannel channel = GooglePay_PaymentChannel.Credit_Visa;
 			GooglePayData data = new GooglePayData();
 			data.productName = ItemsData.itemsInfo[curItem].displayName;
-			data.channel = zffs;
+			data.channel = channel;
             data.email = GameObject.Find("HuaBu").transform.Find("hei/GameObject/youxiang/InputField").GetComponent<InputField>().text;
             data.amount = ItemsData.itemsInfo[curItem].price.ToString();
 			UFSingleton<GooglePaymentManager>.Instance.Pay(data);
@@ -797,10 +797,10 @@ public class SDKController : Singleton<SDKController>
 		else if (m_fangShi == 7)
 		{
 			GameObject.Find("HuaBu").transform.Find("load").gameObject.SetActive(true);
-			GooglePay_PaymentChannel zffs = GooglePay_PaymentChannel.Credit_MasterCard;
+			GooglePay_PaymentChannel channel = GooglePay_PaymentChannel.Credit_MasterCard;
 			GooglePayData data = new GooglePayData();
 			data.productName = ItemsData.itemsInfo[curItem].displayName;
-			data.channel = zffs;
+			data.channel = channel;
             data.email = GameObject.Find("HuaBu").transform.Find("hei/GameObject/youxiang/InputField").GetComponent<InputField>().text;
             data.amount = ItemsData.itemsInfo[curItem].price.ToString();
 			UFSingleton<GooglePaymentManager>.Instance.Pay(data);

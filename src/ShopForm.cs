@@ -17,18 +17,18 @@ public class ShopForm : MonoBehaviour
 		// itemsInfo must hold every index.
 		for (int i = 0; i < this.iapButtons.Length; i++)
 		{
-			ItemName j = (ItemName)i;
-			ItemUnit itemUnit = ItemsData.itemsInfo[j];
+			ItemName itemName = (ItemName)i;
+			ItemUnit itemUnit = ItemsData.itemsInfo[itemName];
 			this.iapButtons[i].transform.Find("Coins").GetComponent<Text>().text = "+" + itemUnit.currencyNumber.ToString();
 			// "C2" uses the current culture's currency symbol with two decimals.
 			this.iapButtons[i].transform.Find("Prices").GetComponent<Text>().text = itemUnit.price.ToString("C2");
 			// Copied so that each listener keeps its own index instead of the shared loop
 			// variable.
-			int num = i;
+			int index = i;
 			this.iapButtons[i].onClick.AddListener(delegate()
 			{
-				Debug.Log("shu出" + num);
-				global::Singleton<SDKController>.Instance.IAPgo(num);
+				Debug.Log("shu出" + index);
+				global::Singleton<SDKController>.Instance.IAPgo(index);
 			});
 		}
 	}

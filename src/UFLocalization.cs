@@ -103,18 +103,18 @@ public class UFLocalization : UFSingleton<UFLocalization>
 			Debug.LogError("语言文件为空");
 			return;
 		}
-		string xmlstr = localeText.text;
-		XMLReader xmlreader = new XMLReader();
-		XMLNode xmlnode = xmlreader.read(xmlstr).children[0] as XMLNode;
-		foreach (XMLNode xmlnode2 in xmlnode.children)
+		string xmlText = localeText.text;
+		XMLReader xmlReader = new XMLReader();
+		XMLNode root = xmlReader.read(xmlText).children[0] as XMLNode;
+		foreach (XMLNode languageNode in root.children)
 		{
-			Dictionary<string, string> dictionary = new Dictionary<string, string>();
-			foreach (XMLNode xmlnode3 in xmlnode2.children)
+			Dictionary<string, string> texts = new Dictionary<string, string>();
+			foreach (XMLNode textNode in languageNode.children)
 			{
 				// A duplicate tag in one block, or a duplicate language id, makes Add throw.
-				dictionary.Add(xmlnode3.tagName, xmlnode3.cdata);
+				texts.Add(textNode.tagName, textNode.cdata);
 			}
-			this.localizationDic.Add(xmlnode2.attributes["id"], dictionary);
+			this.localizationDic.Add(languageNode.attributes["id"], texts);
 		}
 	}
 

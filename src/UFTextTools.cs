@@ -39,12 +39,12 @@ public class UFTextTools
 	public static float[] GetFloatArrayFromString(string content, char splitChar)
 	{
 		string[] strArr = content.Split(new char[] { splitChar }, StringSplitOptions.RemoveEmptyEntries);
-		float[] intArr = new float[strArr.Length];
-		for (int i = 0; i < intArr.Length; i++)
+		float[] floatArr = new float[strArr.Length];
+		for (int i = 0; i < floatArr.Length; i++)
 		{
-			intArr[i] = float.Parse(strArr[i]);
+			floatArr[i] = float.Parse(strArr[i]);
 		}
-		return intArr;
+		return floatArr;
 	}
 
 	/// <summary>

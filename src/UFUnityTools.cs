@@ -7,9 +7,9 @@ using System;
 public class UFUnityTools
 {
 	/// <summary>
-	/// Screens to UIP osition.
+	/// Screen to UI position.
 	/// </summary>
-	/// <returns>The to UI position.</returns>
+	/// <returns>The UI position.</returns>
 	/// <param name="screenPosition">Screen position.</param>
 	public static Vector3 ScreenToUIPosition(Vector3 screenPosition)
 	{
@@ -184,10 +184,8 @@ public class UFUnityTools
 	/// <returns>The streaming data path.</returns>
 	public static string GetStreamingDataPath()
 	{
-		string path = string.Empty;
 		// A jar URL into the APK's assets folder on Android, the streaming assets folder elsewhere.
-		path = Application.platform == RuntimePlatform.Android ? "jar:file://" + Application.dataPath + "!/assets" : Application.streamingAssetsPath;
-		return path;
+		return Application.platform == RuntimePlatform.Android ? "jar:file://" + Application.dataPath + "!/assets" : Application.streamingAssetsPath;
 	}
 
 	/// <summary>
