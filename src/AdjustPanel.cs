@@ -8,8 +8,8 @@ public class AdjustPanel : MonoBehaviour
 		// parent.
 		if (UFUnityTools.GetDeviceType() == IPhoneDeviceType.IPhoneX)
 		{
-			base.GetComponent<RectTransform>().offsetMin = new Vector2(90f, 0f);
-			base.GetComponent<RectTransform>().offsetMax = new Vector2(-90f, 0f);
+			base.GetComponent<RectTransform>().offsetMin = new Vector2(GameData.IPHONEX_OFFSET_DISTANCE_H, 0f);
+			base.GetComponent<RectTransform>().offsetMax = new Vector2(-GameData.IPHONEX_OFFSET_DISTANCE_H, 0f);
 		}
 		else
 		{

@@ -3,7 +3,7 @@ using UnityEngine;
 public class GameData
 {
     #region Const
-    public const int ITNER_ADS_SHOW_INTERVAL = 300;//插屏广告间隔(秒)
+    public const int INTER_ADS_SHOW_INTERVAL = 300;//插屏广告间隔(秒)
 
     public const int SHARE_REWARD_COINS = 300;
 

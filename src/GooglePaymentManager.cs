@@ -62,7 +62,7 @@ public class GooglePaymentManager : UFSingleton<GooglePaymentManager>{
         data.amount = amount_string.ToString();
 
         GooglePaymentOrderInfo orderInfo = new GooglePaymentOrderInfo();
-        orderInfo.partner_code = "YOUR_PARTNER_CODE";
+        orderInfo.partner_code = GooglePaymentDefine.PARTNER_CODE;
         orderInfo.product_name = data.productName;
         orderInfo.order_id = HttpUtils.GuidTo16String();
         orderInfo.user_email = data.email;
@@ -202,7 +202,7 @@ public class GooglePaymentManager : UFSingleton<GooglePaymentManager>{
             if(data != null && data.finish){
                 check = false;
             }else{
-                if(Time.realtimeSinceStartup - avaliableOrderID[productName].time < 60f){
+                if(Time.realtimeSinceStartup - avaliableOrderID[productName].time < GooglePaymentDefine.ORDER_LAST_TIME){
                     if(avaliableOrderID[productName].channel == channel){
                         paymentUrl = avaliableOrderID[productName].paymentUrl;
                         check = true;

@@ -337,15 +337,15 @@ public class SDKController : Singleton<SDKController>
 		switch (rst) {
 			case InterstialAdsType.Admob:
 				_admob.ShowAd_Inter(callBack);
-				nextShowInterTime=Time.realtimeSinceStartup+300;
+				nextShowInterTime=Time.realtimeSinceStartup+GameData.INTER_ADS_SHOW_INTERVAL;
 				break;
 			case InterstialAdsType.Vungle:
 				_vungle.PlayInterAd(callBack);
-				nextShowInterTime=Time.realtimeSinceStartup+300;
+				nextShowInterTime=Time.realtimeSinceStartup+GameData.INTER_ADS_SHOW_INTERVAL;
 				break;
 			case InterstialAdsType.UnityAds:
 				_unityAds.ShowInterAds(callBack);
-				nextShowInterTime=Time.realtimeSinceStartup+300;
+				nextShowInterTime=Time.realtimeSinceStartup+GameData.INTER_ADS_SHOW_INTERVAL;
 				break;
 
 		}
@@ -474,7 +474,7 @@ public class SDKController : Singleton<SDKController>
 			{
 				if (success)
 				{
-					UFSingleton<SMBinding>.Instance.AddCoins(100);
+					UFSingleton<SMBinding>.Instance.AddCoins(GameData.RATE_REWARD_COINS);
 				}
 			});
 	}

@@ -96,9 +96,9 @@ public class SMBinding : UFSingleton<SMBinding>
 				// right after paying it.
 				if (PlayerPrefs.GetInt("ShareReward", 0) == 0)
 				{
-					AddCoins(300);
-					ShowCoinsAcquireAnim(300);
-					Singleton<SDKController>.Instance._umeng.BonusCount(300, BonusSource.ShareReward);
+					AddCoins(GameData.SHARE_REWARD_COINS);
+					ShowCoinsAcquireAnim(GameData.SHARE_REWARD_COINS);
+					Singleton<SDKController>.Instance._umeng.BonusCount(GameData.SHARE_REWARD_COINS, BonusSource.ShareReward);
 					PlayerPrefs.SetInt("ShareReward", 1);
 				}
 			}
@@ -117,9 +117,9 @@ public class SMBinding : UFSingleton<SMBinding>
 		{
 			if (!success)
 				return;
-			AddCoins(100);
-			Singleton<SDKController>.Instance._umeng.BonusCount(100, BonusSource.VideoReward);
-			ShowCoinsAcquireAnim(100);
+			AddCoins(GameData.FREE_COINS_NUMBER);
+			Singleton<SDKController>.Instance._umeng.BonusCount(GameData.FREE_COINS_NUMBER, BonusSource.VideoReward);
+			ShowCoinsAcquireAnim(GameData.FREE_COINS_NUMBER);
 		}, false);
 
 	}
@@ -134,9 +134,9 @@ public class SMBinding : UFSingleton<SMBinding>
 		{
 			if (!success)
 				return;
-			AddCoins(100);
-			Singleton<SDKController>.Instance._umeng.BonusCount(100, BonusSource.VideoReward);
-			ShowCoinsAcquireAnim(100);
+			AddCoins(GameData.FREE_COINS_NUMBER);
+			Singleton<SDKController>.Instance._umeng.BonusCount(GameData.FREE_COINS_NUMBER, BonusSource.VideoReward);
+			ShowCoinsAcquireAnim(GameData.FREE_COINS_NUMBER);
 		}, false);
 	}
 
@@ -211,7 +211,7 @@ public class SMBinding : UFSingleton<SMBinding>
 	{
 		if (Application.loadedLevelName != "Main")
 			return false;
-		if (CoinManager.coin < 1500)
+		if (CoinManager.coin < GameData.TEMP_UNLOCK_VEHICLE_THRESHOLD)
 		{
 			return true;
 		}

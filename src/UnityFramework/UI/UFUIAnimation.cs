@@ -70,7 +70,7 @@ namespace UnityFramework.UI
 			{
 				// The form opens from SLIDE_DISTANCE above its anchor, and closing sends it back
 				// there.
-				uiForm.rect.anchoredPosition = new Vector2(0f, (float)UFUIDefine.SLIDE_DISTANCE);
+				uiForm.rect.anchoredPosition = new Vector2(0f, UFUIDefine.SLIDE_DISTANCE);
 				tweener = uiForm.rect.DOAnchorPos(Vector2.zero, 0.55f * UFUIDefine.UIFORM_ANIMATION_SPEED, false).SetEase(Ease.OutBack);
 				tweener.SetUpdate(true);
 				tweener.OnComplete(delegate
@@ -81,7 +81,7 @@ namespace UnityFramework.UI
 			else if (param == 1)
 			{
 				uiForm.rect.anchoredPosition = new Vector2(0f, 0f);
-				tweener = uiForm.rect.DOAnchorPos(new Vector2(0f, (float)UFUIDefine.SLIDE_DISTANCE), 0.4f * UFUIDefine.UIFORM_ANIMATION_SPEED, false).SetEase(Ease.InBack);
+				tweener = uiForm.rect.DOAnchorPos(new Vector2(0f, UFUIDefine.SLIDE_DISTANCE), 0.4f * UFUIDefine.UIFORM_ANIMATION_SPEED, false).SetEase(Ease.InBack);
 				tweener.SetUpdate(true);
 				tweener.OnComplete(delegate
 				{
