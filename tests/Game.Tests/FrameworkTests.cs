@@ -14,7 +14,7 @@ public class FrameworkTests
 	}
 
 	[Fact]
-	public void J19_EventsReachListenersUntilRemoved_AndSingletonsFindOrCreateTheOne()
+	public void EventsReachListenersUntilRemoved_AndSingletonsFindOrCreateTheOne()
 	{
 		World.New();
 		Listener l = new Listener();
@@ -46,7 +46,7 @@ public class FrameworkTests
 	}
 
 	[Fact]
-	public void J3_LocalizedTextFollowsTheSystemLanguage_FallsBackToEnglish_AndLogsMissingKeys()
+	public void LocalizedTextFollowsTheSystemLanguage_FallsBackToEnglish_AndLogsMissingKeys()
 	{
 		World.New();
 		Host.SetLanguage(SystemLanguage.French);

@@ -11,7 +11,7 @@ public class GameTests
 	static int Logged(string s) { return Host.Log.Count(m => m.Contains(s)); }
 
 	[Fact]
-	public void J14_TheSelectedMapIsCreatedAtTheOrigin_TheCameraSetOverIt_AndResetRespawnsFreshCopies()
+	public void TheSelectedMapIsCreatedAtTheOrigin_TheCameraSetOverIt_AndResetRespawnsFreshCopies()
 	{
 		World.New();
 		GameObject map = Host.Asset(() =>
@@ -56,7 +56,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void J15_PlayFormOpensAndClosesTheSelectPage_Zooms_AndRestoresOnResetAndReplay()
+	public void PlayFormOpensAndClosesTheSelectPage_Zooms_AndRestoresOnResetAndReplay()
 	{
 		World.New();
 		GamePlayForm form = null;
@@ -126,7 +126,7 @@ public class GameTests
 	static bool Injured(GameEndForm form, string part) { return form.xrayCont.Find(part + "/Injure").gameObject.activeSelf && !form.xrayCont.Find(part + "/Normal").gameObject.activeSelf; }
 
 	[Fact]
-	public void J16_EndFormShowsOnGameEnd_WithMissionScreenshotAndInjuredXrayParts_AndHidesOnReplay()
+	public void EndFormShowsOnGameEnd_WithMissionScreenshotAndInjuredXrayParts_AndHidesOnReplay()
 	{
 		World.New();
 		GameEndForm form = BuildEndForm(out MissionManager mission);
@@ -171,7 +171,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void J17_ScreenshotsAreAThirdOfTheScreenWide_AndSavedUnderNamesThatCountUp()
+	public void ScreenshotsAreAThirdOfTheScreenWide_AndSavedUnderNamesThatCountUp()
 	{
 		World.New();
 		List<string> names = new List<string>();
@@ -192,7 +192,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void J18_ArrowLauncherFiresOncePerReset_AndArrowsTiltOnHitsOtherThanThePlayer()
+	public void ArrowLauncherFiresOncePerReset_AndArrowsTiltOnHitsOtherThanThePlayer()
 	{
 		World.New();
 		Collider2D body = null;
@@ -242,7 +242,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void J18_PendulumHoldsItsBallUntilStart_RestoresItOnResetAndReplay_AndTurnsItAlongTheChain()
+	public void PendulumHoldsItsBallUntilStart_RestoresItOnResetAndReplay_AndTurnsItAlongTheChain()
 	{
 		World.New();
 		Device_Pendulum pendulum = null, loose = null;
@@ -285,7 +285,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void J18_DancePadPushesTheBodysPlayer_AndTheSpringPlaysOnHitsAndT()
+	public void DancePadPushesTheBodysPlayer_AndTheSpringPlaysOnHitsAndT()
 	{
 		World.New();
 		Device_Dance pad = null;

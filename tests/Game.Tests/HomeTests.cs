@@ -12,7 +12,7 @@ public class HomeTests
 	static int Logged(string s) { return Host.Log.Count(m => m.Contains(s)); }
 
 	[Fact]
-	public void J4_LanguagePopupListsTheKnownLanguages_AndChoosingOneSetsIt()
+	public void LanguagePopupListsTheKnownLanguages_AndChoosingOneSetsIt()
 	{
 		World.New();
 		UIPopupList popup = null;
@@ -25,7 +25,7 @@ public class HomeTests
 	}
 
 	[Fact]
-	public void J5_ShopShowsPacksAndCoins_OpensCoinShop_Closes_AndAPackOpensThePaymentPanel()
+	public void ShopShowsPacksAndCoins_OpensCoinShop_Closes_AndAPackOpensThePaymentPanel()
 	{
 		World.New();
 		CultureInfo culture = CultureInfo.CurrentCulture;
@@ -54,7 +54,7 @@ public class HomeTests
 	}
 
 	[Fact]
-	public void J6_StorePurchaseIsUnpaid_UnlessATestAnswersPaid_ThenCoinsAddedAndAdsSkipped()
+	public void StorePurchaseIsUnpaid_UnlessATestAnswersPaid_ThenCoinsAddedAndAdsSkipped()
 	{
 		World.New("showIAP = 0");
 		World.Home();
@@ -84,7 +84,7 @@ public class HomeTests
 	}
 
 	[Fact]
-	public void J8_RewardedVideoPaysCoins_InterstitialAndBannerShow_AfterTheParametersAreRead()
+	public void RewardedVideoPaysCoins_InterstitialAndBannerShow_AfterTheParametersAreRead()
 	{
 		World.New();
 		World.Home();
@@ -152,7 +152,7 @@ public class HomeTests
 	}
 
 	[Fact]
-	public void J9_RateOpensTheNativePrompt_ItsAnswerPaysAndEndsTheAsking_AndTheQuitRatePanelWorks()
+	public void RateOpensTheNativePrompt_ItsAnswerPaysAndEndsTheAsking_AndTheQuitRatePanelWorks()
 	{
 		World.New();
 		World.Home();
@@ -187,7 +187,7 @@ public class HomeTests
 	}
 
 	[Fact]
-	public void J10_SharePlaysTheShutter_AndOnlyTheFirstSuccessPays()
+	public void SharePlaysTheShutter_AndOnlyTheFirstSuccessPays()
 	{
 		World.New();
 		World.Home();
@@ -222,7 +222,7 @@ public class HomeTests
 	}
 
 	[Fact]
-	public void J11_PostureListFollowsTheVehicle_UnlocksWithEnoughCoins_AndSelectsInMain()
+	public void PostureListFollowsTheVehicle_UnlocksWithEnoughCoins_AndSelectsInMain()
 	{
 		World.New();
 		World.Home();
@@ -272,7 +272,7 @@ public class HomeTests
 	}
 
 	[Fact]
-	public void J12_FirstLaunchUnlocksOnce_TemporaryUnlocksLastUntilGameEnd_AndCoinsAreSavedAndBroadcast()
+	public void FirstLaunchUnlocksOnce_TemporaryUnlocksLastUntilGameEnd_AndCoinsAreSavedAndBroadcast()
 	{
 		World.New();
 		World.Home();
@@ -318,7 +318,7 @@ public class HomeTests
 	}
 
 	[Fact]
-	public void J13_LeaderboardSignsIn_AndReportsEveryBoardBeforeShowingIt()
+	public void LeaderboardSignsIn_AndReportsEveryBoardBeforeShowingIt()
 	{
 		World.New();
 		PlayerPrefs.SetInt("Missions", 4);
@@ -338,7 +338,7 @@ public class HomeTests
 	}
 
 	[Fact]
-	public void J26_EachTestPanelButtonReachesItsSdkCall()
+	public void EachTestPanelButtonReachesItsSdkCall()
 	{
 		World.New();
 		World.Home();

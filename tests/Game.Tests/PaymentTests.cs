@@ -7,7 +7,7 @@ public class PaymentTests
 {
 
 	[Fact]
-	public void J7_WebPaymentThroughThePanel_PostsTheOrder_OpensItsPage_SavesIt_AndPollsItsStatus()
+	public void WebPaymentThroughThePanel_PostsTheOrder_OpensItsPage_SavesIt_AndPollsItsStatus()
 	{
 		World.New();
 		PaymentServer server = PayServer.Start();

@@ -7,7 +7,7 @@ using Xunit;
 public class StartTests
 {
 	[Fact]
-	public void J1_SplashFadesTheLogoFromTwoSeconds_AndLoadsHomeAtTwoAndAHalf()
+	public void SplashFadesTheLogoFromTwoSeconds_AndLoadsHomeAtTwoAndAHalf()
 	{
 		World.New();
 		Scenes.Register();
@@ -25,7 +25,7 @@ public class StartTests
 	}
 
 	[Fact]
-	public void J2_TheExampleReachesHome_WithTheSdkLayerUp_TextsLocalized_ShopAndCoinsShown()
+	public void TheExampleReachesHome_WithTheSdkLayerUp_TextsLocalized_ShopAndCoinsShown()
 	{
 		World.New();
 		Scenes.Register();

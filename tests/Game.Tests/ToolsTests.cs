@@ -15,7 +15,7 @@ public class ToolsTests
 	static int Logged(string s) { return Host.Log.Count(m => m.Contains(s)); }
 
 	[Fact]
-	public void J20_TimersRunWithTheFrames_KeepTheirLoops_AndACountdownSurvivesARestart()
+	public void TimersRunWithTheFrames_KeepTheirLoops_AndACountdownSurvivesARestart()
 	{
 		World.New();
 		UFTimerManager timers = UFSingleton<UFTimerManager>.Instance;
@@ -71,7 +71,7 @@ public class ToolsTests
 	}
 
 	[Fact]
-	public void J21_ResourcesLoadCopiesWithOrWithoutCache_AndThePoolGrowsByFive()
+	public void ResourcesLoadCopiesWithOrWithoutCache_AndThePoolGrowsByFive()
 	{
 		World.New();
 		UFResourcesManager res = UFSingleton<UFResourcesManager>.Instance;
@@ -113,7 +113,7 @@ public class ToolsTests
 	}
 
 	[Fact]
-	public void J22_TheLocalBundleIsCached_ANewerServerVersionBecomesLocal_AndDataFilesAreReadByName()
+	public void TheLocalBundleIsCached_ANewerServerVersionBecomesLocal_AndDataFilesAreReadByName()
 	{
 		World.New();
 		Zip(Path.Combine(Application.dataPath, "assets/AssetBundle/Android/ab_zombie.assetsbundle"), "assets/resources/data/levels.txt", "level data");
@@ -148,7 +148,7 @@ public class ToolsTests
 	}
 
 	[Fact]
-	public void J23_AudiosAreCachedByName_AndPlayedOrReportedMissing()
+	public void AudiosAreCachedByName_AndPlayedOrReportedMissing()
 	{
 		World.New();
 		AudioManager audio = UFSingleton<AudioManager>.Instance;
@@ -161,7 +161,7 @@ public class ToolsTests
 	}
 
 	[Fact]
-	public void J24_FormAnimationsReachTheirEndValuesUnscaled_AndCallBack()
+	public void FormAnimationsReachTheirEndValuesUnscaled_AndCallBack()
 	{
 		World.New();
 		UIFormBase form = null;
@@ -194,7 +194,7 @@ public class ToolsTests
 	}
 
 	[Fact]
-	public void J24_UiToolsFindShowHideAndDestroyChildren_AdjustToTheNotch_AndKeepObjectsAcrossLoads()
+	public void UiToolsFindShowHideAndDestroyChildren_AdjustToTheNotch_AndKeepObjectsAcrossLoads()
 	{
 		World.New();
 		IPhoneDeviceType[] types = new[] { 2048, 1334, 2436 }.Select(w =>
@@ -267,7 +267,7 @@ public class ToolsTests
 	}
 
 	[Fact]
-	public void J25_TextFormats_NumberLists_AndIllegalCharacters()
+	public void TextFormats_NumberLists_AndIllegalCharacters()
 	{
 		CultureInfo.CurrentCulture = new CultureInfo("en-US");
 		Assert.Equal("$1,234,567", UFTextTools.GetCurrencyFormat(1234567));
@@ -282,7 +282,7 @@ public class ToolsTests
 	}
 
 	[Fact]
-	public void J25_Rounding_Sorts_Percent_Divisors_AngleClamp_AndArrays()
+	public void Rounding_Sorts_Percent_Divisors_AngleClamp_AndArrays()
 	{
 		World.New();
 		Assert.Equal(3.14f, MathTools.RoundToPoint(3.14159f, 2));
@@ -305,7 +305,7 @@ public class ToolsTests
 	}
 
 	[Fact]
-	public void J25_DebugLogs_TaskTiming_PointInEnabledColliders_AndJointLimitsByBodyPart()
+	public void DebugLogs_TaskTiming_PointInEnabledColliders_AndJointLimitsByBodyPart()
 	{
 		World.New();
 		DebugTools.Log("a", 1);
