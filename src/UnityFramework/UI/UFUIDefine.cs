@@ -8,7 +8,7 @@ namespace UnityFramework.UI
 		public static string ROOT_CANVAS_PREFAB_PATH = "Prefabs/UI";
 
 		
-		public static string UIFROM_PREFAB_PATH = "Prefabs/UI/UIForms";
+		public static string UIFORM_PREFAB_PATH = "Prefabs/UI/UIForms";
 
 		
 		public static string ROOT_CANVAS_NAME = "RootCanvas";
@@ -67,7 +67,7 @@ namespace UnityFramework.UI
 		{
 			// Prefab files must be named exactly like the enum values, because the path is built
 			// from ToString.
-			return UFUIDefine.UIFROM_PREFAB_PATH + "/" + uiFormName.ToString();
+			return UFUIDefine.UIFORM_PREFAB_PATH + "/" + uiFormName.ToString();
 		}
 	}
 }
